@@ -1,0 +1,5 @@
+public enum HintSaveDataType {
+	Rewarded,
+	IAP,
+	Used
+}

@@ -1,0 +1,6 @@
+using strange.extensions.signal.impl;
+
+/// <summary>
+/// A signal with no payload.
+/// </summary>
+public class LoadGameplaySignal : Signal { }

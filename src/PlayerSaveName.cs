@@ -1,0 +1,3 @@
+public static class PlayerSaveName {
+	public const string NAME = "com.bralavia.whatthefox.savedgame";
+}

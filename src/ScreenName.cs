@@ -1,0 +1,5 @@
+public enum ScreenName {
+	Menu = 0,
+	Levels = 1,
+	Settings = 2
+}

@@ -1,0 +1,3 @@
+public static class SocialID {
+	public const string LEADERBOARD = "YOUR_LEADERBOARD_ID";
+}

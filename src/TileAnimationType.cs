@@ -1,0 +1,7 @@
+public enum TileAnimationType {
+	GoTo,
+	TeleportTo,
+	Hit,
+	Stop,
+	Sequence
+}

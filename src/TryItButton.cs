@@ -1,0 +1,4 @@
+public class TryItButton : WTFButtonView {
+
+    public int packID;
+}
