@@ -1,3 +1,5 @@
+using VELREVEL.Strange;
+
 public class EditorUIContext : BIContext
 {
     public EditorUIContext(UnityEngine.MonoBehaviour view) : base(view)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using VELREVEL.Strange;
 
 /// <summary>
 /// StrangeIoC context for the endless-mode UI, binding each view to its mediator.

@@ -24,7 +24,7 @@ public class LoadMenuCommand : Command
                 if (loadNext) levelsInfo.lastPackID++;
                 levelsInfo.levelsLoaded = true;
                 break;
-            case GameplayMode.ENDLESS:
+            case GameplayMode.Endless:
                 if (loadNext) gameplayInfo.endlessLvlID++;
                 levelsInfo.levelsLoaded = false;
                 break;

@@ -1,4 +1,5 @@
 using strange.extensions.injector.api;
+using VELREVEL.Strange;
 
 public class MapEditorContext : BIContext
 {

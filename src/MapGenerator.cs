@@ -84,7 +84,7 @@ public class MapGenerator
     /// Tries to generate a theoretically possible map
     /// </summary>
     /// <returns>Tile data list with all necessary tiles, null if failed</returns>
-    public System.Tuple<List<TileData>, List<HintMoveData>> Generate(int seed)
+    public Tuple<List<TileData>, List<HintMoveData>> Generate(int seed)
     {
         Initialize(seed);
         RandomBasicParameters();
@@ -103,7 +103,7 @@ public class MapGenerator
 
         PrepareTileData();
 
-        return new System.Tuple<List<TileData>, List<HintMoveData>>(this.outputTileData, this.hintData);
+        return new Tuple<List<TileData>, List<HintMoveData>>(this.outputTileData, this.hintData);
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using strange.extensions.context.impl;
 using VELREVEL.Windows;
+using VELREVEL.Strange;
 
 public class MenuContext : BIContext
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using VELREVEL.Strange;
 
 /// <summary>
 /// Story-mode UI context: adds level number, title and hint buttons to the shared bindings.

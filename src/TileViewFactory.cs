@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using strange.extensions.signal.impl;
 using UnityEngine;
+using ArrayExtensions;
 
 /// <summary>
 /// Builds a TileAnimator for every obstacle, ground and star entry of a MapModel, using the colour

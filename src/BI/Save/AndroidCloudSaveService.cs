@@ -1,0 +1,38 @@
+using GooglePlayGames;
+using UnityEngine.Events;
+using VELREVEL.Social;
+
+namespace BI.Save
+{
+    /// <summary>
+    /// Cloud save: the string is kept as the named saved game, which answers only while signed in.
+    /// The save is not encrypted, so the key is not used.
+    /// </summary>
+    public class AndroidCloudSaveService : ISaveService
+    {
+        private readonly string savedGameName;
+        private readonly SocialService socialService;
+
+        public AndroidCloudSaveService(string savedGameName, string saveKey, SocialService socialService)
+        {
+            this.savedGameName = savedGameName;
+            this.socialService = socialService;
+        }
+
+        public void Save(string data)
+        {
+            if (socialService.authenticated)
+                PlayGamesPlatform.Instance.SavedGame.Write(savedGameName, data, success => { });
+        }
+
+        public void Load(UnityAction<string> callback)
+        {
+            if (!socialService.authenticated)
+            {
+                callback(null);
+                return;
+            }
+            PlayGamesPlatform.Instance.SavedGame.Read(savedGameName, (success, data) => callback(success ? data : null));
+        }
+    }
+}

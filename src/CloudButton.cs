@@ -1,0 +1,6 @@
+/// <summary>
+/// Settings: signs in to the cloud save.
+/// </summary>
+public class CloudButton : WTFButtonView
+{
+}

@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+/// <summary>
+/// Closes the in-game menu.
+/// </summary>
+public class HideInGameMenuSignal : Signal
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Reloads the level being played.
+/// </summary>
+public class RestartButton : WTFButtonView
+{
+}

@@ -1,0 +1,25 @@
+using strange.extensions.mediation.impl;
+using UnityEngine.UI;
+
+/// <summary>
+/// A toggle for one sound flag; MusicButton, SFXButton and GameplaySoundBtn are its kinds.
+/// </summary>
+public class SoundToggleButton : View
+{
+    public Toggle toggle
+    {
+        get { return GetComponent<Toggle>(); }
+    }
+}
+
+public class MusicButton : SoundToggleButton
+{
+}
+
+public class SFXButton : SoundToggleButton
+{
+}
+
+public class GameplaySoundBtn : SoundToggleButton
+{
+}

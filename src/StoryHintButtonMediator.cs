@@ -1,0 +1,3 @@
+public class StoryHintButtonMediator : ButtonMediator<StoryHintButtonView>
+{
+}

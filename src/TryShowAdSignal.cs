@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+/// <summary>
+/// Asks for an interstitial between levels.
+/// </summary>
+public class TryShowAdSignal : Signal
+{
+}
