@@ -26,7 +26,7 @@ namespace UnityEngine
             {
                 foreach (var field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsInitOnly || field.IsNotSerialized || !IsSerializable(field.FieldType))
+                    if (field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute), false) || !IsSerializable(field.FieldType))
                         continue;
                     if (field.IsPublic || field.IsDefined(typeof(SerializeField), true))
                         list.Add(field);
@@ -138,8 +138,13 @@ namespace UnityEngine
                     array.Add(ToNode(item, elementType));
                 return array;
             }
+            return ToObjectNode(value);
+        }
+
+        internal static JsonObject ToObjectNode(object value)
+        {
             var node = new JsonObject();
-            foreach (var field in Fields(type))
+            foreach (var field in Fields(value.GetType()))
             {
                 var child = ToNode(field.GetValue(value), field.FieldType);
                 if (child != null)
@@ -196,7 +201,7 @@ namespace UnityEngine
     {
         public static string ToJson(object obj, bool prettyPrint = false)
         {
-            return Serializer.ToNode(obj, obj.GetType()).ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
+            return Serializer.ToObjectNode(obj).ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
         }
 
         public static T FromJson<T>(string json)
