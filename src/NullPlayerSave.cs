@@ -6,14 +6,14 @@ using UnityEngine.Events;
 /// </summary>
 public class NullPlayerSave : IPlayerSave
 {
-    public bool endlessUnlocked { get; set; }
+    public bool endlessUnlocked { get { return false; } set { } }
     public UnityAction OnChange { get; set; }
-    public bool noAds { get; set; }
-    public bool solutionWindowShown { get; set; }
-    public bool soundsEnabled { get; set; }
-    public bool sfxEnabled { get; set; }
-    public bool musicEnabled { get; set; }
-    public bool autoAuthenticateSocial { get; set; }
+    public bool noAds { get { return false; } set { } }
+    public bool solutionWindowShown { get { return false; } set { } }
+    public bool soundsEnabled { get { return false; } set { } }
+    public bool sfxEnabled { get { return false; } set { } }
+    public bool musicEnabled { get { return false; } set { } }
+    public bool autoAuthenticateSocial { get { return false; } set { } }
 
     public void Initialize(ISaveService cloudSaveService, ISaveService localSaveService) { }
     public void SetStoryLevel(int packID, int levelID, bool[] data) { }

@@ -456,6 +456,7 @@ namespace UnityEngine
         /// <summary>A prefab: kept out of the scenes, with no lifecycle, until it is instantiated.</summary>
         public static GameObject Prefab(string name, Action<GameObject> build)
         {
+            var wasBuilding = Engine.buildingPrefab;
             Engine.buildingPrefab = true;
             try
             {
@@ -465,7 +466,7 @@ namespace UnityEngine
             }
             finally
             {
-                Engine.buildingPrefab = false;
+                Engine.buildingPrefab = wasBuilding;
             }
         }
 

@@ -51,11 +51,6 @@ namespace UnityEngine
             return !(x == y);
         }
 
-        public static implicit operator bool(Object obj)
-        {
-            return obj != null;
-        }
-
         public static void Destroy(Object obj)
         {
             Engine.DestroyLater(obj);

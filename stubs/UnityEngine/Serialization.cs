@@ -290,7 +290,7 @@ namespace UnityEditor
         {
             var file = Path.Combine(Resources.dataPath, path);
             Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, JsonUtility.ToJson(asset, true));
+            File.WriteAllText(file, JsonUtility.ToJson(asset));
             asset.name = Path.GetFileNameWithoutExtension(path);
         }
     }
