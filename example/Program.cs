@@ -55,7 +55,8 @@ public static class Program
                 Host.RunSeconds(SETTLE);
                 break;
             case "swipe":
-                Host.Drag(Find("Tile " + words[1]), Swipe(words[2]));
+                // A number names a tile on the board; anything else names an object, such as Packs.
+                Host.Drag(Find(int.TryParse(words[1], out _) ? "Tile " + words[1] : words[1]), Swipe(words[2]));
                 Host.RunSeconds(SETTLE);
                 break;
             case "key":
@@ -104,7 +105,8 @@ public static class Program
         text.AppendLine("windows: " + (windows.Count == 0 ? "none" : string.Join(", ", windows)));
         var screens = UnityEngine.Object.FindObjectOfType<MenuScreensController>();
         if (screens != null)
-            text.AppendLine("screen: " + screens.currentScreen + ", pack page " + (UnityEngine.Object.FindObjectOfType<ScrollRectSnap>().currentScreen + 1));
+            text.AppendLine("screen: " + screens.currentScreen + ", pack page " + (UnityEngine.Object.FindObjectOfType<ScrollRectSnap>().currentScreen + 1)
+                + " (" + UnityEngine.Object.FindObjectOfType<PackTitleView>().text.text + ")");
         return text.ToString();
     }
 }

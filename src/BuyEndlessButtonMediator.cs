@@ -1,6 +1,7 @@
 using VELREVEL.Windows;
 using strange.extensions.mediation.impl;
 using UnityEngine;
+using BI.Purchaser;
 
 public class BuyEndlessButtonMediator : ButtonMediator<BuyEndlessButton> {
 
@@ -10,7 +11,18 @@ public class BuyEndlessButtonMediator : ButtonMediator<BuyEndlessButton> {
 	[Inject]
 	public OnPlayerSaveChangeSignal playerSaveChangeSignal { get; set; }
 
+	public const string PRODUCT_ID = "endless";
+
 	protected override void OnClick() {
+		Purchaser.Buy(PRODUCT_ID, OnPurchase);
+	}
+
+	/// <summary>
+	/// A paid answer unlocks endless; the save's change reaches OnChange.
+	/// </summary>
+	void OnPurchase(bool paid, string receipt) {
+		if(paid)
+			playerSave.endlessUnlocked = true;
 	}
 
 	/// <summary>

@@ -5,25 +5,33 @@ public class CloudButtonMediator : ButtonMediator<CloudButton>
     [Inject] public SocialService socialService { get; set; }
     [Inject] public WindowFactory windowFactory { get; set; }
 
-    public override void OnRegister()
+    /// <summary>
+    /// Signs in; only the answer to this click may show the failure window.
+    /// </summary>
+    protected override void OnClick()
     {
-        base.OnRegister();
+        if (socialService.authenticated)
+            return;
+        socialService.OnAuthenticateSuccess += RemoveCallbacks;
         socialService.OnAuthenticateError += OnAuthenticateError;
+        socialService.Authenticate();
     }
 
     public override void OnRemove()
     {
-        socialService.OnAuthenticateError -= OnAuthenticateError;
+        RemoveCallbacks();
         base.OnRemove();
     }
 
-    protected override void OnClick()
+    void RemoveCallbacks()
     {
-        socialService.Authenticate();
+        socialService.OnAuthenticateSuccess -= RemoveCallbacks;
+        socialService.OnAuthenticateError -= OnAuthenticateError;
     }
 
     void OnAuthenticateError()
     {
+        RemoveCallbacks();
         windowFactory.CreateAuthenticationFailedWindow().Show();
     }
 }

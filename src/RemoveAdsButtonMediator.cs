@@ -6,8 +6,20 @@ public class RemoveAdsButtonMediator : ButtonMediator<RemoveAdsButton>
 
     [Inject] public OnPlayerSaveChangeSignal playerSaveChangeSignal { get; set; }
 
+    public const string PRODUCT_ID = "remove_ads";
+
     protected override void OnClick()
     {
+        Purchaser.Buy(PRODUCT_ID, OnPurchase);
+    }
+
+    /// <summary>
+    /// A paid answer removes the ads; the save's change reaches OnChange.
+    /// </summary>
+    void OnPurchase(bool paid, string receipt)
+    {
+        if (paid)
+            playerSave.noAds = true;
     }
 
     public override void OnRegister()

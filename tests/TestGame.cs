@@ -27,6 +27,23 @@ static class TestGame
         Host.RunSeconds(1f);
     }
 
+    public static void Swipe(string name, Vector2 delta)
+    {
+        Host.Drag(Host.Find(name), delta);
+        Host.RunSeconds(1f);
+    }
+
+    public static void Back()
+    {
+        Host.PressKey(KeyCode.Escape);
+        Host.RunSeconds(1f);
+    }
+
+    public static T Find<T>(string name)
+    {
+        return Host.Find(name).GetComponent<T>();
+    }
+
     public static string[] Windows()
     {
         return VELREVEL.Windows.WindowManager.GetWindows().Select(w => w.name.Replace("(Clone)", "")).ToArray();

@@ -9,10 +9,13 @@ namespace BI.Purchaser
     {
         private static readonly HashSet<string> paid = new HashSet<string>();
 
-        /// <summary>Test-only: the next purchases of the product answer paid.</summary>
-        public static void SetPaid(string productID)
+        /// <summary>Test-only: the next purchases of the product answer paid (or unpaid again).</summary>
+        public static void SetPaid(string productID, bool isPaid)
         {
-            paid.Add(productID);
+            if (isPaid)
+                paid.Add(productID);
+            else
+                paid.Remove(productID);
         }
 
         /// <summary>Answers whether the product was paid for, with a receipt when it was.</summary>
