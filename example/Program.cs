@@ -56,7 +56,7 @@ public static class Program
                 break;
             case "swipe":
                 // A number names a tile on the board; anything else names an object, such as Packs.
-                Host.Drag(Find(int.TryParse(words[1], out _) ? "Tile " + words[1] : words[1]), Swipe(words[2]));
+                Host.Drag(int.TryParse(words[1], out int id) ? Tile(id) : Find(words[1]), Swipe(words[2]));
                 Host.RunSeconds(SETTLE);
                 break;
             case "key":
@@ -84,6 +84,14 @@ public static class Program
         return target;
     }
 
+    static GameObject Tile(int id)
+    {
+        var board = UnityEngine.Object.FindObjectOfType<MapView>();
+        if (board == null)
+            throw new ArgumentException("No board is loaded.");
+        return board.GetTileByID(id).gameObject;
+    }
+
     static Vector2 Swipe(string direction)
     {
         switch (direction)
@@ -107,6 +115,59 @@ public static class Program
         if (screens != null)
             text.AppendLine("screen: " + screens.currentScreen + ", pack page " + (UnityEngine.Object.FindObjectOfType<ScrollRectSnap>().currentScreen + 1)
                 + " (" + UnityEngine.Object.FindObjectOfType<PackTitleView>().text.text + ")");
+        var board = UnityEngine.Object.FindObjectOfType<MapView>();
+        if (board != null)
+            text.Append(Board(board));
         return text.ToString();
+    }
+
+    /// <summary>One letter a cell, row y = 0 at the bottom: a fox or block over a star over the ground.</summary>
+    static string Board(MapView board)
+    {
+        var size = board.gameplayModel.MapModel.Size;
+        var cells = new char[size.x, size.y];
+        var layer = new int[size.x, size.y];
+        foreach (var tile in board.GetComponentsInChildren<TileAnimator>())
+        {
+            int x = Mathf.RoundToInt(tile.transform.localPosition.x), y = Mathf.RoundToInt(tile.transform.localPosition.y);
+            char letter = Letter(tile);
+            int rank = "PSRBC".IndexOf(letter) >= 0 ? 3 : letter == '*' ? 2 : 1;
+            if (x >= 0 && y >= 0 && x < size.x && y < size.y && rank > layer[x, y])
+            {
+                cells[x, y] = letter;
+                layer[x, y] = rank;
+            }
+        }
+        var text = new StringBuilder();
+        for (int y = size.y - 1; y >= 0; y--)
+        {
+            for (int x = 0; x < size.x; x++)
+                text.Append(cells[x, y] == '\0' ? '.' : cells[x, y]);
+            text.AppendLine();
+        }
+        var ids = board.GetComponentsInChildren<TileAnimator>().OrderBy(t => t.ID)
+            .Select(t => t.ID + ":" + Letter(t) + "(" + Mathf.RoundToInt(t.transform.localPosition.x) + "," + Mathf.RoundToInt(t.transform.localPosition.y) + ")");
+        text.AppendLine("tiles: " + string.Join(" ", ids));
+        return text.ToString();
+    }
+
+    static char Letter(TileAnimator tile)
+    {
+        if (tile is DirectionAnimator arrow)
+            return "^v<>"[(int)arrow.direction];
+        switch (tile.name.Replace("(Clone)", string.Empty))
+        {
+            case "Player": return 'P';
+            case "Sleeper": return 'S';
+            case "Rock": return 'R';
+            case "Block": return 'B';
+            case "Crate": return 'C';
+            case "Goal": return 'G';
+            case "Teleport": return 'T';
+            case "TunnelHorizontal": return '=';
+            case "TunnelVertical": return '|';
+            case "Star": return '*';
+        }
+        return '?';
     }
 }

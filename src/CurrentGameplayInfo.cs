@@ -18,6 +18,11 @@ public class CurrentGameplayInfo
     public LevelObject editorLevelObject;
 
     /// <summary>
+    /// The level on the board, whatever the mode.
+    /// </summary>
+    public LevelObject levelObject;
+
+    /// <summary>
     /// Playing a locked pack's first level through "Try it".
     /// </summary>
     public bool demoMode;

@@ -63,6 +63,9 @@ public class MainContext : BIContext
         commandBinder.Bind<InitPlayerSaveSignal>().To<InitPlayerSaveCommand>();
         commandBinder.Bind<LoadMenuSignal>().To<LoadMenuCommand>();
         commandBinder.Bind<ShowCrossPromoSignal>().To<ShowCrossPromoCommand>();
+        commandBinder.Bind<LoadStoryGameplaySignal>().To<LoadStoryGameplayCommand>();
+        commandBinder.Bind<LoadGameplaySignal>().To<LoadGameplayCommand>();
+        commandBinder.Bind<LevelCompletedSignal>().To<LevelCompletedCommand>();
 
         // [WINDOW VIEWS]
         mediationBinder.BindView<TryItButton>().ToMediator<TryItButtonMediator>();

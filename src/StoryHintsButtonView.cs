@@ -1,3 +1,7 @@
+/// <summary>
+/// Opens or closes the hints menu.
+/// </summary>
 public class StoryHintsButtonView : WTFButtonView
 {
+    public InGameMenu hintsMenu;
 }

@@ -44,6 +44,27 @@ static class TestGame
         return Host.Find(name).GetComponent<T>();
     }
 
+    /// <summary>Plays a story level as a level button does, whether or not it is open.</summary>
+    public static void PlayStory(int packID, int levelID)
+    {
+        Get<CurrentGameplayInfo>().storyLvlIDs = new Tuple<int, int>(packID, levelID);
+        Get<LoadStoryGameplaySignal>().Dispatch();
+        Host.RunSeconds(1f);
+    }
+
+    public static void Swipe(int tileID, Point2D direction)
+    {
+        Host.Drag(Object.FindObjectOfType<MapView>().GetTileByID(tileID).gameObject, new Vector2(direction.x, direction.y) * 200f);
+        Host.RunSeconds(1f);
+    }
+
+    /// <summary>Swipes the level's solution of that star count.</summary>
+    public static void Solve(int stars)
+    {
+        foreach (var hint in Get<CurrentGameplayInfo>().levelObject.GetSolution(stars).hints)
+            Swipe(hint.tileID, hint.direction);
+    }
+
     public static string[] Windows()
     {
         return VELREVEL.Windows.WindowManager.GetWindows().Select(w => w.name.Replace("(Clone)", "")).ToArray();

@@ -111,10 +111,11 @@ namespace strange.extensions.context.impl
             pendingViews.Clear();
         }
 
+        /// <summary>A view is mediated once the scene or clone it came with is awake.</summary>
         internal void AddView(View view)
         {
             if (started)
-                mediation.Mediate(view);
+                Engine.WhenBuilt(() => mediation.Mediate(view));
             else
                 pendingViews.Add(view);
         }

@@ -19,6 +19,7 @@ namespace UnityEngine
         internal static readonly Queue<KeyValuePair<string, LoadSceneMode>> pendingLoads = new Queue<KeyValuePair<string, LoadSceneMode>>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static string activeScene = string.Empty;
+        internal static string buildingScene;
         internal static bool buildingPrefab;
         internal static int frameCount;
         internal static float time;
@@ -30,7 +31,9 @@ namespace UnityEngine
         private static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly List<Component> awakeQueue = new List<Component>();
         private static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+        private static readonly List<Action> whenBuilt = new List<Action>();
         private static int deferDepth;
+        private static bool waking;
 
         internal static void Register(GameObject go)
         {
@@ -77,7 +80,7 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component component)
         {
-            if (deferDepth > 0)
+            if (deferDepth > 0 || waking)
                 awakeQueue.Add(component);
             else
                 Wake(component);
@@ -150,13 +153,37 @@ namespace UnityEngine
             {
                 deferDepth--;
             }
-            if (deferDepth == 0)
+            if (deferDepth == 0 && !waking)
             {
-                var queue = awakeQueue.ToList();
-                awakeQueue.Clear();
-                foreach (var component in queue)
-                    Wake(component);
+                waking = true;
+                try
+                {
+                    while (awakeQueue.Count > 0)
+                    {
+                        var queue = awakeQueue.ToList();
+                        awakeQueue.Clear();
+                        foreach (var component in queue)
+                            Wake(component);
+                    }
+                }
+                finally
+                {
+                    waking = false;
+                }
+                var actions = whenBuilt.ToList();
+                whenBuilt.Clear();
+                foreach (var action in actions)
+                    action();
             }
+        }
+
+        /// <summary>Runs once every Awake of the scene or clone being built has run (at once otherwise).</summary>
+        internal static void WhenBuilt(Action action)
+        {
+            if (deferDepth > 0 || waking)
+                whenBuilt.Add(action);
+            else
+                action();
         }
 
         #endregion
@@ -220,7 +247,21 @@ namespace UnityEngine
                     DestroyNow(go);
                 activeScene = name;
             }
-            Build(builder);
+            buildingScene = name;
+            try
+            {
+                Build(builder);
+            }
+            finally
+            {
+                buildingScene = null;
+            }
+        }
+
+        internal static void UnloadScene(string name)
+        {
+            foreach (var go in LiveObjects().Where(g => g.transform.parent == null && g.scene == name && !g.persistent))
+                DestroyNow(go);
         }
 
         #endregion
@@ -423,6 +464,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             pendingLoads.Clear();
             awakeQueue.Clear();
+            whenBuilt.Clear();
             keysDown.Clear();
             frameTick = null;
             activeScene = string.Empty;

@@ -103,6 +103,8 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         private bool mActive = true;
         internal bool persistent;
+        /// <summary>The scene the object was built in.</summary>
+        internal string scene = Engine.buildingScene ?? Engine.activeScene;
         /// <summary>Host-side: a prefab is kept out of the scene and gets no lifecycle.</summary>
         internal bool isPrefab;
 

@@ -169,6 +169,12 @@ namespace UnityEngine.SceneManagement
         {
             Engine.pendingLoads.Enqueue(new KeyValuePair<string, LoadSceneMode>(sceneName, mode));
         }
+
+        /// <summary>Destroys the objects built with the scene, at once.</summary>
+        public static void UnloadSceneAsync(string sceneName)
+        {
+            Engine.UnloadScene(sceneName);
+        }
     }
 }
 
