@@ -15,6 +15,11 @@ public class CurrentGameplayInfo
     /// </summary>
     public int endlessLvlID;
 
+    /// <summary>
+    /// The seed of the last endless level generated, where a search for the next one starts.
+    /// </summary>
+    public int endlessSeed;
+
     public LevelObject editorLevelObject;
 
     /// <summary>

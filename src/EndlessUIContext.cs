@@ -20,6 +20,7 @@ public class EndlessUIContext : BIContext
         mediationBinder.BindView<InGameMenuView>().ToMediator<EndlessInGameMenuMediator>();
         mediationBinder.BindView<GameplaySoundBtn>().ToMediator<GameplaySoundBtnMediator>();
         mediationBinder.BindView<EndlessHintsButtonView>().ToMediator<EndlessHintsButtonMediator>();
+        mediationBinder.BindView<EndlessLevelNumberView>().ToMediator<EndlessLevelNumberMediator>();
     }
 
     protected override void postBindings()

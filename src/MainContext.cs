@@ -66,6 +66,9 @@ public class MainContext : BIContext
         commandBinder.Bind<LoadStoryGameplaySignal>().To<LoadStoryGameplayCommand>();
         commandBinder.Bind<LoadGameplaySignal>().To<LoadGameplayCommand>();
         commandBinder.Bind<LevelCompletedSignal>().To<LevelCompletedCommand>();
+        commandBinder.Bind<LoadEndlessGameplaySignal>().To<LoadEndlessGameplayCommand>();
+        commandBinder.Bind<EnableHintModeSignal>().To<EnableHintModeCommand>();
+        commandBinder.Bind<TryShowAdSignal>().To<TryShowAdCommand>();
 
         // [WINDOW VIEWS]
         mediationBinder.BindView<TryItButton>().ToMediator<TryItButtonMediator>();
@@ -74,6 +77,7 @@ public class MainContext : BIContext
         mediationBinder.BindView<CrossPromoBtnView>().ToMediator<CrossPromoBtnMediator>();
         mediationBinder.BindView<LevelSolutionsView>().ToMediator<LevelSolutionsMediator>();
         mediationBinder.BindView<MenuButton>().ToMediator<MenuButtonMediator>();
+        mediationBinder.BindView<BuyHintsButton>().ToMediator<BuyHintsButtonMediator>();
     }
 
     protected override void postBindings()
