@@ -12,13 +12,14 @@ public static class Program
     /// <summary>Seconds of frames run after a click, swipe or key press.</summary>
     const float SETTLE = 1f;
 
+    /// <summary>Arguments: the command file (- or none: standard input), then the first scene (Main, or Editor).</summary>
     public static int Main(string[] args)
     {
-        TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+        TextReader input = args.Length > 0 && args[0] != "-" ? new StreamReader(args[0]) : Console.In;
         Scenes.Register();
         Run(() =>
         {
-            Host.LoadScene("Main");
+            Host.LoadScene(args.Length > 1 ? args[1] : "Main");
             Host.RunSeconds(SETTLE);
         });
         string line;
@@ -118,6 +119,10 @@ public static class Program
         var board = UnityEngine.Object.FindObjectOfType<MapView>();
         if (board != null)
             text.Append(Board(board));
+        var placed = UnityEngine.Object.FindObjectsOfType<EditorTile>().Select(t => t.GenerateData())
+            .Select(t => t.tileType + "(" + t.position.x + "," + t.position.y + ")" + (t.tileType == TileType.Direction || t.tileType == TileType.Tunnel ? t.additionalData.ToString().Replace(" ", "") : ""));
+        if (Host.activeScene == "Editor")
+            text.AppendLine("placed: " + string.Join(" ", placed));
         return text.ToString();
     }
 

@@ -140,6 +140,7 @@ public class EditorController : Singleton<EditorController>
 			name = string.Format("{0:yyMMdd-HHmm}", DateTime.Now);
 		levelObject.levelName = name;
 		name = LEVEL_DIR + name + ".asset";
+		UnityEditor.AssetDatabase.CreateAsset(levelObject, name);
 		return levelObject;
 	}
 
@@ -178,6 +179,9 @@ public class EditorController : Singleton<EditorController>
 				var editorTile = tilePrefabs[i].GetComponent<EditorTile>();
 				if (tile.tileType == editorTile.TileType)
 				{
+					var placed = Instantiate(tilePrefabs[i], new Vector3(tile.position.x, tile.position.y, 0f), Quaternion.identity);
+					placed.GetComponent<EditorTile>().InputData(tile.additionalData);
+					break;
 				}
 			}
 		}

@@ -1,8 +1,10 @@
-using strange.extensions.command.impl;
-
 /// <summary>
 /// Plays CurrentGameplayInfo.editorLevelObject on the Gameplay board in Editor mode.
 /// </summary>
-public class LoadEditorGameplayCommand : Command
+public class LoadEditorGameplayCommand : LoadGameplayCommand
 {
+    public override void Execute()
+    {
+        LoadNew(GameplayMode.Editor, gameplayInfo.editorLevelObject);
+    }
 }

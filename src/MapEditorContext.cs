@@ -27,6 +27,7 @@ public class MapEditorContext : BIContext
         // one object.
         injectionBinder.Bind<LevelProvider>().ToValue(Singleton<LevelProvider>.GetInstance()).CrossContext();
         injectionBinder.Bind<MapGeneratorContainer>().ToValue(Singleton<MapGeneratorContainer>.GetInstance()).CrossContext();
+        injectionBinder.Bind<ColorConfigProvider>().ToValue(UnityEngine.Object.FindObjectOfType<ColorConfigProvider>()).CrossContext();
 
         //GAMEPLAY MODELS
         injectionBinder.Bind<LevelCompletedSignal>().ToSingleton().CrossContext();
@@ -34,6 +35,7 @@ public class MapEditorContext : BIContext
 
         // [COMMANDS]
         commandBinder.Bind<LoadEditorGameplaySignal>().To<LoadEditorGameplayCommand>();
+        commandBinder.Bind<LoadGameplaySignal>().To<LoadGameplayCommand>();
     }
 
     protected override void postBindings()

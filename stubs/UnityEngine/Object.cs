@@ -89,6 +89,11 @@ namespace UnityEngine
             return (T)Engine.Clone(original, parent);
         }
 
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return Instantiate(original, position, rotation, null);
+        }
+
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             var clone = (T)Engine.Clone(original, parent);
