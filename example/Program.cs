@@ -153,6 +153,9 @@ public static class Program
         var ids = board.GetComponentsInChildren<TileAnimator>().OrderBy(t => t.ID)
             .Select(t => t.ID + ":" + Letter(t) + "(" + Mathf.RoundToInt(t.transform.localPosition.x) + "," + Mathf.RoundToInt(t.transform.localPosition.y) + ")");
         text.AppendLine("tiles: " + string.Join(" ", ids));
+        var arrow = UnityEngine.Object.FindObjectOfType<HintView>();
+        if (arrow != null)
+            text.AppendLine("hint: " + arrow.GetComponent<Animator>().lastTrigger + " from (" + Mathf.RoundToInt(arrow.transform.position.x) + "," + Mathf.RoundToInt(arrow.transform.position.y) + ")");
         return text.ToString();
     }
 
