@@ -11,15 +11,13 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Linear = 0,
-        OutQuad = 1
+        Linear = 0
     }
 
     public class Tweener
     {
         internal object target;
         internal float duration, delay, elapsed;
-        internal Ease ease;
         internal Action<float> apply;
 
         internal bool Advance(float deltaTime)
@@ -28,7 +26,7 @@ namespace DG.Tweening
             if (elapsed < delay)
                 return false;
             float t = duration <= 0f ? 1f : Mathf.Clamp01((elapsed - delay) / duration);
-            apply(ease == Ease.OutQuad ? t * (2f - t) : t);
+            apply(t);
             return t >= 1f;
         }
     }
@@ -98,9 +96,9 @@ namespace DG.Tweening
             return t;
         }
 
+        /// <summary>Every tween here is linear.</summary>
         public static T SetEase<T>(this T t, Ease ease) where T : Tweener
         {
-            t.ease = ease;
             return t;
         }
     }

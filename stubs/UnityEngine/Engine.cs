@@ -554,12 +554,6 @@ namespace UnityEngine
             return GameObject.Find(name);
         }
 
-        /// <summary>Every live root object of the loaded scenes, in creation order.</summary>
-        public static IEnumerable<GameObject> Roots()
-        {
-            return Engine.LiveObjects().Where(g => g.transform.parent == null);
-        }
-
         /// <summary>Destroys every object, scene and pending work, as at a fresh start.</summary>
         public static void Reset()
         {

@@ -227,7 +227,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
@@ -283,7 +282,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Transform mParent;
         internal readonly List<Transform> children = new List<Transform>();
@@ -298,12 +297,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { return mParent == null ? this : mParent.root; } }
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) { return children[index]; }
-
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-
         public Vector3 position
         {
             get { return mParent == null ? localPosition : mParent.position + localPosition; }
@@ -354,9 +347,7 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
