@@ -112,6 +112,8 @@ public static class Program
         text.AppendLine("scene: " + Host.activeScene);
         var windows = WindowManager.GetWindows().Select(w => w.name.Replace("(Clone)", string.Empty)).ToList();
         text.AppendLine("windows: " + (windows.Count == 0 ? "none" : string.Join(", ", windows)));
+        if (UnityEngine.Audio.AudioMixerSnapshot.current != null)
+            text.AppendLine("sound: " + UnityEngine.Audio.AudioMixerSnapshot.current.name);
         var screens = UnityEngine.Object.FindObjectOfType<MenuScreensController>();
         if (screens != null)
             text.AppendLine("screen: " + screens.currentScreen + ", pack page " + (UnityEngine.Object.FindObjectOfType<ScrollRectSnap>().currentScreen + 1)

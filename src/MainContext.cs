@@ -85,6 +85,9 @@ public class MainContext : BIContext
         base.postBindings();
 
         injectionBinder.GetInstance<InitPlayerSaveSignal>().Dispatch();
+        // The sound flags come from the save just read; SetEnabled takes them as stored.
+        var save = injectionBinder.GetInstance<IPlayerSave>();
+        injectionBinder.GetInstance<SoundManager>().SetEnabled(save.soundsEnabled, save.sfxEnabled, save.musicEnabled);
         SceneController.LoadScene("Menu", LoadSceneMode.Single);
     }
 

@@ -5,9 +5,12 @@ using UnityEngine;
 /// <summary>Starts the game as the example does: the scenes it builds, from Main.</summary>
 static class TestGame
 {
-    public static void Start()
+    /// <summary>A stored save, if given, is what the device kept from an earlier run.</summary>
+    public static void Start(string storedSave = null)
     {
         Host.Reset();
+        if (storedSave != null)
+            PlayerPrefs.SetString("LOCAL_SAVE_KEY_PLACEHOLDER", storedSave);
         GooglePlayGames.PlayGamesPlatform.AllowSignIn(false);
         Debug.lines.Clear();
         Scenes.Register();

@@ -36,9 +36,13 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
+    /// <summary>Counts the vertices a graphic adds; nothing draws them.</summary>
     public class VertexHelper
     {
-        public void Clear() { }
+        public int currentVertCount { get; private set; }
+
+        public void AddVert(Vector3 position, Color32 color, Vector2 uv0) { currentVertCount++; }
+        public void Clear() { currentVertCount = 0; }
     }
 
     public abstract class Graphic : MonoBehaviour
