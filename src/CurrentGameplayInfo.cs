@@ -20,6 +20,11 @@ public class CurrentGameplayInfo
     /// </summary>
     public int endlessSeed;
 
+    /// <summary>
+    /// The endless level that endlessSeed made.
+    /// </summary>
+    public int endlessSeedLvlID;
+
     public LevelObject editorLevelObject;
 
     /// <summary>

@@ -26,8 +26,10 @@ public class LoadEndlessGameplayCommand : LoadGameplayCommand
         else
         {
             var last = baked.GetLevelData(baked.rangeTo);
+            // The same level entered again comes from its own seed; only the next one searches on.
+            bool again = gameplayInfo.endlessSeedLvlID == gameplayInfo.endlessLvlID;
             mapGeneratorContainer.Generate(Resources.Load<MapGeneratorParameters>(PARAMETERS + last.first),
-                System.Math.Max(last.second, gameplayInfo.endlessSeed), true);
+                again ? gameplayInfo.endlessSeed : System.Math.Max(last.second, gameplayInfo.endlessSeed), !again);
         }
     }
 
@@ -35,6 +37,7 @@ public class LoadEndlessGameplayCommand : LoadGameplayCommand
     {
         mapGeneratorContainer.OnMapGenerated -= OnMapGenerated;
         gameplayInfo.endlessSeed = seed;
+        gameplayInfo.endlessSeedLvlID = gameplayInfo.endlessLvlID;
         LevelObject level = LevelSerializer.Serialize(new List<TileData>(tiles));
         level.levelName = "#" + (gameplayInfo.endlessLvlID + 1);
         level.solutions.zero.hints = new List<HintMoveData>(hints);

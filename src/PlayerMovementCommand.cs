@@ -1,7 +1,8 @@
 using strange.extensions.command.impl;
 
 /// <summary>
-/// A swipe: hides the hint arrow, runs the move, then lets HintModel check it against the hints.
+/// A swipe: hides the hint arrow, gives HintModel the move (before it runs, as a lost move reloads
+/// the level at once), runs it, then lets HintModel check it against the hints.
 /// </summary>
 public class PlayerMovementCommand : Command
 {
@@ -14,8 +15,8 @@ public class PlayerMovementCommand : Command
     public override void Execute()
     {
         disableHintsAnimationSignal.Dispatch();
-        gameplayModel.HandlePlayerMovementInput(tileID, direction);
         hintModel.OnPlayerMove(new HintMoveData { tileID = tileID, direction = direction });
+        gameplayModel.HandlePlayerMovementInput(tileID, direction);
         hintModel.OnDispatchHintRequest();
     }
 }

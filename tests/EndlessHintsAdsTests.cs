@@ -68,6 +68,23 @@ public class EndlessHintsAdsTests
     }
 
     [Fact]
+    public void AnEndlessLevelPastTheBakedRecordsIsTheSameBoardWhenEnteredAgain()
+    {
+        var baked = Resources.Load<BakedLevelsContainer>(LoadEndlessGameplayCommand.BAKED_LEVELS);
+        StartEndless(baked.rangeTo);
+        var info = TestGame.Get<CurrentGameplayInfo>();
+        var seed = info.endlessSeed;
+        var tiles = info.levelObject.tileData.Select(t => t.tileType + "" + t.position).ToList();
+
+        TestGame.Click("MenuButton");
+        TestGame.Click("StartEndless");
+
+        Assert.Equal("Endless", Host.activeScene);
+        Assert.Equal(seed, info.endlessSeed);
+        Assert.Equal(tiles, info.levelObject.tileData.Select(t => t.tileType + "" + t.position));
+    }
+
+    [Fact]
     public void TheEndlessMenuWindowIsTheLevelSwitch()
     {
         StartEndless(0);
@@ -136,6 +153,25 @@ public class EndlessHintsAdsTests
         Assert.Equal(2, TestGame.Get<CurrentGameplayInfo>().timesLoaded);
         Assert.True(Arrow().gameObject.activeSelf);
         Assert.Equal(TilePosition(hints[0].tileID), Arrow().transform.position);
+    }
+
+    [Fact]
+    public void AfterALostMoveTheHintArrowFollowsTheMovesOfTheReloadedLevel()
+    {
+        TestGame.Start();
+        TestGame.Get<IPlayerSave>().AddHint("test");
+        TestGame.PlayStory(0, 0);
+        TestGame.Swipe(0, Point2D.down);
+        Assert.Equal(2, TestGame.Get<CurrentGameplayInfo>().timesLoaded);
+
+        TestGame.Click("Hints");
+        TestGame.Click("Hint1");
+        var one = TestGame.Get<CurrentGameplayInfo>().levelObject.solutions.one.hints;
+        TestGame.Swipe(one[0].tileID, one[0].direction);
+
+        Assert.True(Arrow().gameObject.activeSelf);
+        Assert.Equal(TilePosition(one[1].tileID), Arrow().transform.position);
+        Assert.Equal(one[1].direction.ToDirection().ToString(), Arrow().GetComponent<Animator>().lastTrigger);
     }
 
     [Fact]
