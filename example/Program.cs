@@ -105,7 +105,7 @@ public static class Program
         throw new ArgumentException("Unknown direction: " + direction);
     }
 
-    /// <summary>The scene, the open windows top first, and in gameplay the board (the renderer's stand-in).</summary>
+    /// <summary>The scene, the open windows top first, the sound toggles shown, and in gameplay the board (the renderer's stand-in).</summary>
     public static string State()
     {
         var text = new StringBuilder();
@@ -114,6 +114,9 @@ public static class Program
         text.AppendLine("windows: " + (windows.Count == 0 ? "none" : string.Join(", ", windows)));
         if (UnityEngine.Audio.AudioMixerSnapshot.current != null)
             text.AppendLine("sound: " + UnityEngine.Audio.AudioMixerSnapshot.current.name);
+        var toggles = UnityEngine.Object.FindObjectsOfType<SoundToggleButton>().Select(t => t.name + (t.toggle.isOn ? " on" : " off")).ToList();
+        if (toggles.Count > 0)
+            text.AppendLine("toggles: " + string.Join(", ", toggles));
         var screens = UnityEngine.Object.FindObjectOfType<MenuScreensController>();
         if (screens != null)
             text.AppendLine("screen: " + screens.currentScreen + ", pack page " + (UnityEngine.Object.FindObjectOfType<ScrollRectSnap>().currentScreen + 1)

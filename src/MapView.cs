@@ -3,8 +3,9 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The board: builds the views of the level's tiles, and after each move puts every view on its
-/// tile's cell. A tile gone from the board (out of it, on a goal, broken or collected) leaves it.
+/// The board: builds the views of the level's tiles, and after each move plays the tiles' sounds and
+/// puts every view on its tile's cell. A tile gone from the board (out of it, on a goal, broken or
+/// collected) leaves it.
 /// </summary>
 public class MapView : MonoBehaviour
 {
@@ -45,19 +46,25 @@ public class MapView : MonoBehaviour
     {
         var map = gameplayModel.MapModel;
         var positions = new Dictionary<int, Point2D>();
+        var goals = new HashSet<int>();
         for (int x = 0; x < map.Size.x; x++)
         {
             for (int y = 0; y < map.Size.y; y++)
             {
                 var layers = map.GetTileLayers(x, y);
                 foreach (var tile in layers.ToArray().Where(t => t != null))
+                {
                     positions[tile.ID] = tile.position;
+                    if (tile.Type == TileType.Objective)
+                        goals.Add(tile.ID);
+                }
                 if (layers.starLayer != null)
                     positions[layers.starLayer.ID] = layers.starLayer.position;
             }
         }
         foreach (var id in movements.Where(m => m.targetID == -1).Select(m => m.origininID))
             positions.Remove(id);
+        PlaySounds(movements, goals);
 
         foreach (var tile in tiles.ToList())
         {
@@ -69,5 +76,39 @@ public class MapView : MonoBehaviour
                 tiles.Remove(tile.Key);
             }
         }
+    }
+
+    /// <summary>
+    /// The tiles' sounds of a move: the mover sets off, each step hits its target (or leaves the
+    /// board, or hides in a goal), and each mover still on the board hits where it stops.
+    /// </summary>
+    void PlaySounds(List<TileMovementData> movements, HashSet<int> goals)
+    {
+        if (movements.Count == 0)
+            return;
+        Sfx<PlayerSFXController>(movements[0].origininID)?.PlayMove();
+        var gone = new HashSet<int>();
+        foreach (var step in movements)
+        {
+            if (step.targetID == -1)
+            {
+                Sfx<MovableSFXController>(step.origininID)?.PlayOutOfMap();
+                gone.Add(step.origininID);
+            }
+            else if (goals.Contains(step.targetID))
+            {
+                Sfx<PlayerSFXController>(step.origininID)?.PlayHide();
+                gone.Add(step.origininID);
+            }
+            else
+                Sfx<TileSFXController>(step.targetID)?.PlayHit();
+        }
+        foreach (var mover in movements.Select(m => m.origininID).Distinct().Except(gone))
+            Sfx<TileSFXController>(mover)?.PlayHit();
+    }
+
+    T Sfx<T>(int tileID) where T : TileSFXController
+    {
+        return tiles.TryGetValue(tileID, out var tile) ? tile.GetComponent<T>() : null;
     }
 }

@@ -2,7 +2,8 @@ using VELREVEL.Audio;
 using VELREVEL.Strange;
 
 /// <summary>
-/// Shows the save's flag on the toggle; a toggle sets the flag in the save and SoundManager's mode.
+/// Shows SoundManager's mode on the toggle and follows its changes; a toggle sets the mode, and the
+/// save keeps all three flags as SoundManager then holds them.
 /// </summary>
 public abstract class SoundToggleMediator<T> : BIMediator<T> where T : SoundToggleButton
 {
@@ -10,55 +11,45 @@ public abstract class SoundToggleMediator<T> : BIMediator<T> where T : SoundTogg
     [Inject] public SoundManager soundManager { get; set; }
 
     protected abstract SoundToggleMode mode { get; }
-    protected abstract bool savedValue { get; set; }
 
     public override void OnRegister()
     {
-        view.toggle.isOn = savedValue;
+        Show();
         view.toggle.onValueChanged.AddListener(OnToggle);
+        soundManager.OnChange += Show;
     }
 
     public override void OnRemove()
     {
         view.toggle.onValueChanged.RemoveListener(OnToggle);
+        soundManager.OnChange -= Show;
+    }
+
+    void Show()
+    {
+        view.toggle.isOn = soundManager.GetModeValue(mode);
     }
 
     void OnToggle(bool value)
     {
-        savedValue = value;
         soundManager.SetModeValue(mode, value);
+        playerSave.soundsEnabled = soundManager.soundsEnabled;
+        playerSave.sfxEnabled = soundManager.sfxEnabled;
+        playerSave.musicEnabled = soundManager.musicEnabled;
     }
 }
 
 public class MusicButtonMediator : SoundToggleMediator<MusicButton>
 {
     protected override SoundToggleMode mode { get { return SoundToggleMode.Music; } }
-
-    protected override bool savedValue
-    {
-        get { return playerSave.musicEnabled; }
-        set { playerSave.musicEnabled = value; }
-    }
 }
 
 public class SFXButtonMediator : SoundToggleMediator<SFXButton>
 {
     protected override SoundToggleMode mode { get { return SoundToggleMode.SFX; } }
-
-    protected override bool savedValue
-    {
-        get { return playerSave.sfxEnabled; }
-        set { playerSave.sfxEnabled = value; }
-    }
 }
 
 public class GameplaySoundBtnMediator : SoundToggleMediator<GameplaySoundBtn>
 {
     protected override SoundToggleMode mode { get { return SoundToggleMode.Both; } }
-
-    protected override bool savedValue
-    {
-        get { return playerSave.soundsEnabled; }
-        set { playerSave.soundsEnabled = value; }
-    }
 }

@@ -165,6 +165,26 @@ public class MenuTests
     }
 
     [Fact]
+    public void AfterTheMasterSoundIsTurnedOffTheSettingsTogglesShowItAndTheSaveKeepsAllFlags()
+    {
+        TestGame.Start();
+        var save = TestGame.Get<IPlayerSave>();
+        TestGame.PlayStory(0, 0);
+        TestGame.Click("Sound");
+        TestGame.Click("MenuButton");
+        TestGame.Click("Settings");
+        Assert.False(TestGame.Find<Toggle>("Music").isOn);
+        Assert.False(TestGame.Find<Toggle>("SFX").isOn);
+
+        TestGame.Click("Music");
+
+        Assert.True(TestGame.Find<Toggle>("Music").isOn);
+        Assert.False(TestGame.Find<Toggle>("SFX").isOn);
+        Assert.Equal("music", UnityEngine.Audio.AudioMixerSnapshot.current.name);
+        Assert.Equal(new[] { true, false, true }, new[] { save.soundsEnabled, save.sfxEnabled, save.musicEnabled });
+    }
+
+    [Fact]
     public void LeaderboardsWithSignInRefusedShowTheFailureAndRememberToSignIn()
     {
         StartMenu();

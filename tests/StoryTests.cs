@@ -45,6 +45,19 @@ public class StoryTests
     }
 
     [Fact]
+    public void AMovePlaysTheMoversSetOffTheTilesItHitsAndItsOwnStop()
+    {
+        TestGame.Start();
+        TestGame.PlayStory(0, 0);
+        Debug.lines.Clear();
+
+        TestGame.Swipe(0, Point2D.up);
+
+        Assert.Equal(new[] { "Audio: move on Player", "Audio: star1 on Star", "Audio: hit on Rock", "Audio: hit on Player" },
+            Debug.lines.Where(l => l.StartsWith("Audio:")));
+    }
+
+    [Fact]
     public void AWinRecordsTheSolutionAndShowsTheStarsWindowWhenTheLevelHasStars()
     {
         TestGame.Start();

@@ -111,9 +111,12 @@ namespace UnityEngine
     {
         public AudioClip lastClip;
 
+        /// <summary>Nothing is heard: the clip is kept and logged.</summary>
         public void PlayOneShot(AudioClip clip)
         {
             lastClip = clip;
+            if (clip != null)
+                Debug.Log("Audio: " + clip.name + " on " + gameObject.name.Replace("(Clone)", ""));
         }
     }
 
