@@ -17,6 +17,8 @@ public static class Program
     {
         TextReader input = args.Length > 0 && args[0] != "-" ? new StreamReader(args[0]) : Console.In;
         Scenes.Register();
+        // The device's PlayerPrefs, kept between runs; delete the file for a fresh save.
+        PlayerPrefs.file = "PlayerPrefs.json";
         Run(() =>
         {
             Host.LoadScene(args.Length > 1 ? args[1] : "Main");

@@ -88,6 +88,8 @@ public class MainContext : BIContext
         // The sound flags come from the save just read; SetEnabled takes them as stored.
         var save = injectionBinder.GetInstance<IPlayerSave>();
         injectionBinder.GetInstance<SoundManager>().SetEnabled(save.soundsEnabled, save.sfxEnabled, save.musicEnabled);
+        // Endless goes on from the level the save holds.
+        injectionBinder.GetInstance<CurrentGameplayInfo>().endlessLvlID = save.GetMaxEndlessLevelID();
         SceneController.LoadScene("Menu", LoadSceneMode.Single);
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
@@ -99,9 +100,11 @@ public class ServicesTests
     [Fact]
     public void SoundFlagsComeFromTheSaveAtStartAndApplyTheirSnapshotAFrameLater()
     {
-        TestGame.Start();
+        var prefs = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        TestGame.Start(prefs);
         TestGame.Get<IPlayerSave>().musicEnabled = false;
-        TestGame.Start(PlayerPrefs.GetString("LOCAL_SAVE_KEY_PLACEHOLDER"));
+        TestGame.Start(prefs);
+        File.Delete(prefs);
         var sound = TestGame.Get<SoundManager>();
         int changes = 0;
         sound.OnChange += () => changes++;

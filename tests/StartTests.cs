@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using BI.Save;
 using UnityEngine;
@@ -58,28 +59,66 @@ public class StartTests
         Assert.False(none.endlessUnlocked);
     }
 
-    [Fact]
-    public void CloudSaveAnswersOnlyWhileSignedIn()
+    static string NewPrefsFile()
     {
-        Host.Reset();
-        var social = new SocialService();
-        var cloud = new AndroidCloudSaveService("game", "key", social);
-        var save = new PlayerSave();
-        save.Initialize(cloud, new PlayerPrefsService("first device"));
-        save.noAds = true;
+        return Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+    }
 
-        var signedOut = new PlayerSave();
-        signedOut.Initialize(cloud, new PlayerPrefsService("second device"));
+    [Fact]
+    public void TheSaveIsKeptInThePlayerPrefsFileForTheNextRun()
+    {
+        var prefs = NewPrefsFile();
+        TestGame.Start(prefs);
+        TestGame.PlayStory(0, 0);
+        TestGame.Solve(0);
+
+        TestGame.Start(prefs);
+        File.Delete(prefs);
+        TestGame.Click("Close");
+        TestGame.Click("Play");
+        TestGame.Click("Level 1-2");
+
+        Assert.Equal("Story", Host.activeScene);
+    }
+
+    [Fact]
+    public void EndlessGoesOnFromTheLevelTheSaveHolds()
+    {
+        var prefs = NewPrefsFile();
+        TestGame.Start(prefs);
+        TestGame.Get<IPlayerSave>().endlessUnlocked = true;
+        TestGame.Click("Close");
+        TestGame.Click("StartEndless");
+        TestGame.Solve(0);
+
+        TestGame.Start(prefs);
+        File.Delete(prefs);
+        TestGame.Click("Close");
+        TestGame.Click("StartEndless");
+
+        Assert.Equal("#2", TestGame.Find<UnityEngine.UI.Text>("LevelNumber").text);
+    }
+
+    [Fact]
+    public void ACloudCopyFromOneDeviceIsReadAfterSignInOnAFreshOne()
+    {
+        TestGame.Start();
         GooglePlayGames.PlayGamesPlatform.AllowSignIn(true);
-        social.Authenticate();
-        save.noAds = true;
-        var signedIn = new PlayerSave();
-        signedIn.Initialize(cloud, new PlayerPrefsService("third device"));
-        GooglePlayGames.PlayGamesPlatform.AllowSignIn(false);
-        GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
+        TestGame.Click("Close");
+        TestGame.Click("Settings");
+        TestGame.Click("Cloud");
+        TestGame.Get<IPlayerSave>().UnlockStoryPack(2);
 
-        Assert.False(signedOut.noAds);
-        Assert.True(signedIn.noAds);
+        TestGame.Start();
+        var save = TestGame.Get<IPlayerSave>();
+        Assert.False(save.IsStoryPackUnlocked(2));
+        GooglePlayGames.PlayGamesPlatform.AllowSignIn(true);
+        TestGame.Click("Close");
+        TestGame.Click("Settings");
+        TestGame.Click("Cloud");
+        GooglePlayGames.PlayGamesPlatform.AllowSignIn(false);
+
+        Assert.True(save.IsStoryPackUnlocked(2));
     }
 
     static ProgressionController Progression(IPlayerSave save)

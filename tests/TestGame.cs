@@ -5,12 +5,11 @@ using UnityEngine;
 /// <summary>Starts the game as the example does: the scenes it builds, from Main.</summary>
 static class TestGame
 {
-    /// <summary>A stored save, if given, is what the device kept from an earlier run.</summary>
-    public static void Start(string storedSave = null)
+    /// <summary>A PlayerPrefs file, if given, is what the device keeps between runs.</summary>
+    public static void Start(string prefsFile = null)
     {
         Host.Reset();
-        if (storedSave != null)
-            PlayerPrefs.SetString("LOCAL_SAVE_KEY_PLACEHOLDER", storedSave);
+        PlayerPrefs.file = prefsFile;
         GooglePlayGames.PlayGamesPlatform.AllowSignIn(false);
         Debug.lines.Clear();
         Scenes.Register();

@@ -554,11 +554,11 @@ namespace UnityEngine
             return GameObject.Find(name);
         }
 
-        /// <summary>Destroys every object, scene and pending work, as at a fresh start.</summary>
+        /// <summary>Destroys every object, scene and pending work, as at a fresh start on a fresh device (PlayerPrefs in memory, empty).</summary>
         public static void Reset()
         {
             Engine.Reset();
-            PlayerPrefs.DeleteAll();
+            PlayerPrefs.file = null;
         }
     }
 }

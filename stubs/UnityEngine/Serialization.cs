@@ -1,5 +1,6 @@
 // Stand-in for Unity's serializer and the data it backs: JsonUtility, Resources, PlayerPrefs and
-// the editor's AssetDatabase. An asset is one object written as JSON under the data folder.
+// the editor's AssetDatabase. An asset is one object written as JSON under the data folder;
+// PlayerPrefs are one JSON file, where the host names it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -250,9 +251,34 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Kept in memory; read from a file at first use and written to it by Save when the host names one.</summary>
     public static class PlayerPrefs
     {
-        private static readonly Dictionary<string, string> values = new Dictionary<string, string>();
+        private static string path;
+        private static Dictionary<string, string> loaded;
+
+        /// <summary>Host-side: the file of plain JSON the values are kept in; null (a fresh device) keeps them in memory only.</summary>
+        public static string file
+        {
+            get { return path; }
+            set
+            {
+                path = value;
+                loaded = null;
+            }
+        }
+
+        private static Dictionary<string, string> values
+        {
+            get
+            {
+                if (loaded == null)
+                    loaded = path != null && File.Exists(path)
+                        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path))
+                        : new Dictionary<string, string>();
+                return loaded;
+            }
+        }
 
         public static string GetString(string key, string defaultValue = "")
         {
@@ -269,11 +295,10 @@ namespace UnityEngine
             return values.ContainsKey(key);
         }
 
-        public static void Save() { }
-
-        public static void DeleteAll()
+        public static void Save()
         {
-            values.Clear();
+            if (path != null)
+                File.WriteAllText(path, JsonSerializer.Serialize(values));
         }
     }
 }

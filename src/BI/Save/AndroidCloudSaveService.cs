@@ -25,11 +25,20 @@ namespace BI.Save
                 PlayGamesPlatform.Instance.SavedGame.Write(savedGameName, data, success => { });
         }
 
+        /// <summary>
+        /// When not signed in, the saved game is read once the player signs in.
+        /// </summary>
         public void Load(UnityAction<string> callback)
         {
             if (!socialService.authenticated)
             {
-                callback(null);
+                UnityAction onSignIn = null;
+                onSignIn = () =>
+                {
+                    socialService.OnAuthenticateSuccess -= onSignIn;
+                    Load(callback);
+                };
+                socialService.OnAuthenticateSuccess += onSignIn;
                 return;
             }
             PlayGamesPlatform.Instance.SavedGame.Read(savedGameName, (success, data) => callback(success ? data : null));
