@@ -74,6 +74,19 @@ public static class Program
             case "state":
                 Console.Write(State());
                 break;
+            case "place":
+                // Dragging an editor tile prefab into the scene, at a cell, with its direction.
+                Scenes.Place(Enum.Parse<TileType>(words[1], true), int.Parse(words[2]), int.Parse(words[3]),
+                    words.Length > 4 ? Enum.Parse<Direction>(words[4], true) : Direction.Up);
+                break;
+            case "name":
+                Editor().levelName = words[1];
+                break;
+            case "select":
+                // Picking a level asset in the inspector.
+                Editor().levelObject = Resources.Load<LevelObject>("CustomLevels/" + words[1])
+                    ?? throw new ArgumentException("No level named '" + words[1] + "'.");
+                break;
             default:
                 throw new ArgumentException("Unknown command: " + words[0]);
         }
@@ -85,6 +98,14 @@ public static class Program
         if (target == null)
             throw new ArgumentException("No active object named '" + name + "'.");
         return target;
+    }
+
+    static EditorController Editor()
+    {
+        var editor = UnityEngine.Object.FindObjectOfType<EditorController>();
+        if (editor == null)
+            throw new ArgumentException("No editor is loaded.");
+        return editor;
     }
 
     static GameObject Tile(int id)

@@ -142,6 +142,27 @@ public class EditorTests : IDisposable
     }
 
     [Fact]
+    public void AnEditAndARecordedSolutionOfASelectedLevelReachItsFileWhenTheAssetsAreSaved()
+    {
+        var editor = Editor();
+        editor.levelName = "edited";
+        editor.SaveMap();
+        editor.levelObject = Resources.Load<LevelObject>("CustomLevels/edited");
+        editor.LoadMap();
+        Singleton<HintRecorder>.GetInstance().Record(0);
+        Host.RunSeconds(1f);
+        TestGame.Swipe(0, Point2D.right);
+        editor.RotateMap();
+        editor.SaveMap();
+
+        UnityEditor.AssetDatabase.SaveAssets();
+
+        var saved = JsonUtility.FromJson<LevelObject>(File.ReadAllText(Path.Combine(folder, EditorController.LEVEL_DIR + "edited.asset")));
+        Assert.Equal(new Point2D(0, 3), saved.tileData.Single(t => t.tileType == TileType.Player).position);
+        Assert.Equal(new[] { Point2D.right }, saved.solutions.zero.hints.Select(h => h.direction));
+    }
+
+    [Fact]
     public void RestartReloadsTheEditorLevel()
     {
         Editor();

@@ -559,6 +559,7 @@ namespace UnityEngine
         {
             Engine.Reset();
             PlayerPrefs.file = null;
+            UnityEditor.AssetDatabase.assets.Clear();
         }
     }
 }

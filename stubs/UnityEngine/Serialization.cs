@@ -247,6 +247,7 @@ namespace UnityEngine
                 return null;
             var asset = JsonUtility.FromJson<T>(File.ReadAllText(file));
             asset.name = Path.GetFileName(path);
+            UnityEditor.AssetDatabase.assets[Path.GetFullPath(file)] = asset;
             return asset;
         }
     }
@@ -308,15 +309,28 @@ namespace UnityEditor
     using System.IO;
     using UnityEngine;
 
-    /// <summary>Stand-in for the editor's asset database: an asset is written as JSON.</summary>
+    /// <summary>
+    /// Stand-in for the editor's asset database: an asset is written as JSON. The object last
+    /// created as, or read by Resources.Load from, each file is that file's asset, which
+    /// SaveAssets writes back.
+    /// </summary>
     public static class AssetDatabase
     {
+        internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
         public static void CreateAsset(Object asset, string path)
         {
-            var file = Path.Combine(Resources.dataPath, path);
+            var file = Path.GetFullPath(Path.Combine(Resources.dataPath, path));
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             File.WriteAllText(file, JsonUtility.ToJson(asset));
             asset.name = Path.GetFileNameWithoutExtension(path);
+            assets[file] = asset;
+        }
+
+        public static void SaveAssets()
+        {
+            foreach (var asset in assets)
+                File.WriteAllText(asset.Key, JsonUtility.ToJson(asset.Value));
         }
     }
 }
