@@ -549,9 +549,14 @@ namespace UnityEngine
                 handler.OnEndDrag(data);
         }
 
+        /// <summary>
+        /// The active object of that name drawn on top, as a click lands on it: the last in hierarchy
+        /// order (the roots in turn, each with its children depth first).
+        /// </summary>
         public static GameObject Find(string name)
         {
-            return GameObject.Find(name);
+            return Engine.LiveObjects().Where(g => g.transform.parent == null).SelectMany(Engine.Subtree)
+                .LastOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
         /// <summary>Destroys every object, scene and pending work, as at a fresh start on a fresh device (PlayerPrefs in memory, empty).</summary>
