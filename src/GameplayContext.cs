@@ -40,10 +40,3 @@ public class GameplayContext : BIContext
         injectionBinder.GetInstance<GameplayModel>().OnGameplayLost += loadGameplaySignal.Dispatch;
     }
 }
-
-/// <summary>
-/// Root of the Gameplay scene.
-/// </summary>
-public class GameplayContextView : BIContextView<GameplayContext>
-{
-}

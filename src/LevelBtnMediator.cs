@@ -10,13 +10,8 @@ public class LevelBtnMediator : ButtonMediator<LevelBtnView>
         view.button.interactable = playerSave.IsStoryLevelUnlocked(view.packID, view.levelID);
     }
 
-    /// <summary>
-    /// A locked level does not start.
-    /// </summary>
     protected override void OnClick()
     {
-        if (!playerSave.IsStoryLevelUnlocked(view.packID, view.levelID))
-            return;
         currentGameplayInfo.demoMode = false;
         currentGameplayInfo.storyLvlIDs = new Tuple<int, int>(view.packID, view.levelID);
         loadGameplay.Dispatch();

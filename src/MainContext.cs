@@ -98,10 +98,3 @@ public class MainContext : BIContext
         return ((Component)contextView).GetComponentInChildren<T>();
     }
 }
-
-/// <summary>
-/// Root of the Main scene.
-/// </summary>
-public class MainContextView : BIContextView<MainContext>
-{
-}

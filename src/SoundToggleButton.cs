@@ -11,15 +11,3 @@ public class SoundToggleButton : View
         get { return GetComponent<Toggle>(); }
     }
 }
-
-public class MusicButton : SoundToggleButton
-{
-}
-
-public class SFXButton : SoundToggleButton
-{
-}
-
-public class GameplaySoundBtn : SoundToggleButton
-{
-}

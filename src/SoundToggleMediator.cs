@@ -38,18 +38,3 @@ public abstract class SoundToggleMediator<T> : BIMediator<T> where T : SoundTogg
         playerSave.musicEnabled = soundManager.musicEnabled;
     }
 }
-
-public class MusicButtonMediator : SoundToggleMediator<MusicButton>
-{
-    protected override SoundToggleMode mode { get { return SoundToggleMode.Music; } }
-}
-
-public class SFXButtonMediator : SoundToggleMediator<SFXButton>
-{
-    protected override SoundToggleMode mode { get { return SoundToggleMode.SFX; } }
-}
-
-public class GameplaySoundBtnMediator : SoundToggleMediator<GameplaySoundBtn>
-{
-    protected override SoundToggleMode mode { get { return SoundToggleMode.Both; } }
-}

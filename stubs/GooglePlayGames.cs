@@ -36,15 +36,12 @@ namespace GooglePlayGames.BasicApi
 {
     public class PlayGamesClientConfiguration
     {
-        public bool savedGames;
-
         public class Builder
         {
             private readonly PlayGamesClientConfiguration configuration = new PlayGamesClientConfiguration();
 
             public Builder EnableSavedGames()
             {
-                configuration.savedGames = true;
                 return this;
             }
 

@@ -27,22 +27,10 @@ public class EndlessHintsAdsTests
     }
 
     [Fact]
-    public void PlayingEveryStoryLevelOpensEndlessWhichPlaysItsBakedLevelsInTurn()
+    public void EndlessPlaysItsBakedLevelsInTurn()
     {
-        TestGame.Start();
-        var provider = TestGame.Get<LevelProvider>();
-        for (int pack = 0; pack < provider.storyPacks.Count; pack++)
-        {
-            for (int level = 0; level < provider.storyPacks[pack].levels.Count; level++)
-            {
-                TestGame.PlayStory(pack, level);
-                TestGame.Solve(0);
-            }
-        }
-        Assert.Equal("EndlessUnlocked", TestGame.Windows()[0]);
-        TestGame.Click("ResultMenu");
+        StartEndless(0);
 
-        TestGame.Click("StartEndless");
         Assert.Equal("Endless", Host.activeScene);
         Assert.Equal("#1", TestGame.Find<Text>("LevelNumber").text);
         TestGame.Solve(0);

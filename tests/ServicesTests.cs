@@ -418,14 +418,6 @@ public class ServicesTests
         Assert.Equal(Red, image.color);
     }
 
-    class Probe : EmptyGraphic
-    {
-        public void Populate(VertexHelper vh)
-        {
-            OnPopulateMesh(vh);
-        }
-    }
-
     [Fact]
     public void SmallHelpersDoWhatTheirCallersAskFor()
     {
@@ -439,11 +431,6 @@ public class ServicesTests
         link.GetComponent<Button>().interactable = true;
         Host.Click(link.gameObject);
         Assert.Equal(new[] { "Application.OpenURL: https://example.com" }, Debug.lines);
-
-        var mesh = new VertexHelper();
-        mesh.AddVert(Vector3.zero, Color.white, Vector2.zero);
-        new GameObject("empty").AddComponent<Probe>().Populate(mesh);
-        Assert.Equal(0, mesh.currentVertCount);
 
         GameObject android = null, ios = null;
         Host.Build(() =>

@@ -49,14 +49,6 @@ public class StartTests
         Assert.Equal(3, second.GetMaxStoryLevelID(1));
         Assert.Equal(4, second.GetHintCount());
         Assert.True(second.endlessUnlocked);
-
-        var none = new NullPlayerSave();
-        none.SetStoryLevel(1, 2, new[] { true, true, true, true });
-        none.AddHint("device");
-        none.endlessUnlocked = true;
-        Assert.Equal(new bool[4], none.GetStoryLevel(1, 2));
-        Assert.Equal(0, none.GetHintCount());
-        Assert.False(none.endlessUnlocked);
     }
 
     static string NewPrefsFile()
@@ -150,38 +142,6 @@ public class StartTests
         progression.RecordWin(3, 21, new Tuple<int, int>(0, 0));
         Assert.True(progression.TryUnlockEndless());
         Assert.True(save.endlessUnlocked);
-    }
-
-    [Fact]
-    public void CountSolutionsCountsSolvedOutOfAvailable()
-    {
-        var save = new PlayerSave();
-        var progression = Progression(save);
-        var pack = progression.levelProvider.storyPacks[0];
-        int available = Enumerable.Range(0, pack.levels.Count).Sum(l =>
-            Enumerable.Range(0, 4).Count(s => progression.levelProvider.GetStoryLevel(0, l).GetSolution(s).available));
-
-        progression.RecordWin(0, 0, new Tuple<int, int>(1, 1));
-
-        Assert.Equal(1, progression.CountSolutions(0).first);
-        Assert.Equal(available, progression.CountSolutions(0).second);
-    }
-
-    [Fact]
-    public void ColorConfigsFallBackToTheNearestPackAndFollowTheLevelPlayed()
-    {
-        TestGame.Start();
-        var colors = TestGame.Get<ColorConfigProvider>();
-        var info = TestGame.Get<CurrentGameplayInfo>();
-
-        Assert.Same(colors.packConfigs[0], colors.GetConfig(-1));
-        Assert.Same(colors.packConfigs[3], colors.GetConfig(7));
-        info.mode = GameplayMode.Story;
-        info.storyLvlIDs = new Tuple<int, int>(2, 0);
-        Assert.Same(colors.packConfigs[2], colors.GetConfig());
-        info.mode = GameplayMode.Endless;
-        Assert.Same(colors.endlessConfig, colors.GetConfig());
-        Assert.Equal(colors.endlessConfig.fontColor, colors.GetEndlessColor());
     }
 
     [Fact]

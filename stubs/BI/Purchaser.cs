@@ -8,6 +8,7 @@ namespace BI.Purchaser
     public static class Purchaser
     {
         private static readonly HashSet<string> paid = new HashSet<string>();
+        private static int purchases;
 
         /// <summary>Test-only: the next purchases of the product answer paid (or unpaid again).</summary>
         public static void SetPaid(string productID, bool isPaid)
@@ -18,12 +19,12 @@ namespace BI.Purchaser
                 paid.Remove(productID);
         }
 
-        /// <summary>Answers whether the product was paid for, with a receipt when it was.</summary>
+        /// <summary>Answers whether the product was paid for, with a receipt of its own when it was.</summary>
         public static void Buy(string productID, Action<bool, string> callback)
         {
             bool isPaid = paid.Contains(productID);
             UnityEngine.Debug.Log("Purchaser: " + productID + (isPaid ? " paid" : " not paid"));
-            callback(isPaid, isPaid ? "receipt-" + productID : null);
+            callback(isPaid, isPaid ? "receipt-" + productID + "-" + ++purchases : null);
         }
     }
 }

@@ -28,8 +28,7 @@ namespace strange.extensions.context.api
 
     public enum ContextKeys
     {
-        CONTEXT_DISPATCHER,
-        CONTEXT_VIEW
+        CONTEXT_DISPATCHER
     }
 
     public enum ContextExceptionType

@@ -228,11 +228,9 @@ namespace strange.extensions.command.impl
 {
     public class Command
     {
-        public bool retain { get; private set; }
-
         public virtual void Execute() { }
-        public virtual void Retain() { retain = true; }
-        public virtual void Release() { retain = false; }
+        public virtual void Retain() { }
+        public virtual void Release() { }
     }
 
     public class CommandBinding : ICommandBinding
@@ -309,16 +307,9 @@ namespace strange.extensions.sequencer.api
 
 namespace strange.extensions.dispatcher.eventdispatcher.api
 {
-    public interface IEvent
-    {
-        object type { get; set; }
-        object data { get; set; }
-    }
+    public interface IEvent { }
 
-    public interface IEventDispatcher
-    {
-        void Dispatch(object eventType, object data = null);
-    }
+    public interface IEventDispatcher { }
 }
 
 namespace strange.extensions.dispatcher.eventdispatcher.impl { }

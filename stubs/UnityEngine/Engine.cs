@@ -405,14 +405,7 @@ namespace UnityEngine
 
         internal static Object Clone(Object original, Transform parent)
         {
-            var sourceGo = original as GameObject ?? (original as Component)?.gameObject;
-            if (sourceGo == null)
-            {
-                var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                Serializer.Copy(original, copy, new Dictionary<object, object>());
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            var sourceGo = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>();
             GameObject root = null;
             Build(() =>

@@ -36,13 +36,10 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
-    /// <summary>Counts the vertices a graphic adds; nothing draws them.</summary>
+    /// <summary>A graphic's mesh; nothing draws it.</summary>
     public class VertexHelper
     {
-        public int currentVertCount { get; private set; }
-
-        public void AddVert(Vector3 position, Color32 color, Vector2 uv0) { currentVertCount++; }
-        public void Clear() { currentVertCount = 0; }
+        public void Clear() { }
     }
 
     public abstract class Graphic : MonoBehaviour

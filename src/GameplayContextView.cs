@@ -1,0 +1,8 @@
+using VELREVEL.Strange;
+
+/// <summary>
+/// Root of the Gameplay scene.
+/// </summary>
+public class GameplayContextView : BIContextView<GameplayContext>
+{
+}

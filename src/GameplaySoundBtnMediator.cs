@@ -1,0 +1,6 @@
+using VELREVEL.Audio;
+
+public class GameplaySoundBtnMediator : SoundToggleMediator<GameplaySoundBtn>
+{
+    protected override SoundToggleMode mode { get { return SoundToggleMode.Both; } }
+}

@@ -1,0 +1,8 @@
+using VELREVEL.Strange;
+
+/// <summary>
+/// Root of the Main scene.
+/// </summary>
+public class MainContextView : BIContextView<MainContext>
+{
+}
