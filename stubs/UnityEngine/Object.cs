@@ -208,11 +208,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-
-        public static GameObject Find(string name)
-        {
-            return Engine.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
     }
 
     public class Component : Object
