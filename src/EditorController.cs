@@ -98,6 +98,13 @@ public class EditorController : Singleton<EditorController>
 		{
 			tile.position.x -= newMinOfColumns.x;
 			tile.position.y -= newMinOfRows.x;
+
+			// A teleport's data holds its partner's position, so it shifts with the tiles.
+			if (tile.tileType == TileType.Teleport)
+			{
+				tile.additionalData.x -= newMinOfColumns.x;
+				tile.additionalData.y -= newMinOfRows.x;
+			}
 		}
 
 		// Quarter turn clockwise with y up: (x,y) becomes (y, width-1-x). With width 4, (0,0)

@@ -9,8 +9,8 @@ public static class LevelSolutionsUtils {
     public static void SetupLevelSolutionsView(LevelSolutionsView levelSolutions, IPlayerSave playerSave, LevelObject level) {
         bool[] solutions = playerSave.GetStoryLevel(level.packID, level.levelID);
 
-        if(level.solutions.one.available == level.solutions.two.available !=
-            level.solutions.three.available) {
+        if(!level.solutions.one.available && !level.solutions.two.available &&
+            !level.solutions.three.available) {
             for(int starIndex = 0; starIndex < 4; starIndex++) {
                 levelSolutions.gameObject.SetActive(false);
             }

@@ -1473,6 +1473,13 @@ public class MapGenerator
         {
             el.position.x -= borderX.x;
             el.position.y -= borderY.x;
+
+            // The teleport data holds its partner's position, so it moves with the tiles.
+            if(el.tileType == TileType.Teleport)
+            {
+                el.additionalData.x -= borderX.x;
+                el.additionalData.y -= borderY.x;
+            }
         }
 
         // A 90-degree turn maps (x, y) to (y, xSize - 1 - x). Example with xSize 5: (4,1) becomes

@@ -29,7 +29,7 @@ public class TeleportBehaviour : TileBehaviour
         invoker.position = targetTile.position;
         mapModel.AddTile(invoker);
 
-        Star star = mapModel.PopStar(invoker.position);
+        Star star = mapModel.PeekStar(invoker.position);
         if (star != null)
         {
             star.OnAction(invoker);

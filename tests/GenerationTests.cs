@@ -82,6 +82,11 @@ public class GenerationTests
         Assert.Equal(tiles.Select(t => t.tileType + "" + t.position), again.first.Select(t => t.tileType + "" + t.position));
         Assert.NotEmpty(hints);
         Assert.True(Wins(tiles, hints));
+
+        // Seed 0's level is moved to the origin; each teleport's data is still its partner's cell.
+        var teleports = generator.Generate(0).first.Where(t => t.tileType == TileType.Teleport).ToList();
+        Assert.Equal(teleports[1].position, teleports[0].additionalData);
+        Assert.Equal(teleports[0].position, teleports[1].additionalData);
     }
 
     [Fact]

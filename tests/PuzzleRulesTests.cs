@@ -129,6 +129,11 @@ public class PuzzleRulesTests
 
         Assert.NotNull(play.won);
         Assert.Contains(play.moves, m => m.teleport && m.targetID == 2);
+
+        // A block sent onto a star at the pair leaves it for the fox that follows.
+        var pushed = new Play(T(TileType.Player, 0, 0), T(TileType.Movable, 1, 0), T(TileType.Teleport, 3, 0),
+            T(TileType.Teleport, 0, 3), T(TileType.Star, 0, 3), T(TileType.Immovable, 3, 3), T(TileType.Objective, 1, 5));
+        Assert.Equal(1, pushed.Move(0, Point2D.right).Move(0, Point2D.up).won.first);
     }
 
     [Fact]

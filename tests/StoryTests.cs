@@ -71,6 +71,13 @@ public class StoryTests
         Assert.Equal(new[] { false, true, false, false }, TestGame.Get<IPlayerSave>().GetStoryLevel(0, 0));
         Assert.True(window.levelSolutions.solutions[1].solved);
         Assert.Equal("1/4", window.GetComponentInChildren<CurrencyCounter>().text.text);
+
+        // With the one- and two-star solutions and not the three-star one, the view shows those.
+        var level = TestGame.Get<LevelProvider>().GetStoryLevel(0, 0);
+        level.solutions.two.available = true;
+        LevelSolutionsUtils.SetupLevelSolutionsView(window.levelSolutions, TestGame.Get<IPlayerSave>(), level);
+        Assert.True(window.levelSolutions.gameObject.activeSelf);
+        Assert.Equal(new[] { true, true, true, false }, window.levelSolutions.solutions.Select(s => s.gameObject.activeSelf));
     }
 
     [Fact]
