@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
@@ -91,10 +92,10 @@ public class ServicesTests
             "Analytics: lost level=4, moves=7, service=a, pack=2", "Analytics: lost level=4, moves=7, service=b, pack=2"
         }, Debug.lines);
 
-        // A parameter named like a user property throws in the first service; the second is not called.
-        Assert.Throws<ArgumentException>(() => analytics.ReportEvent("won", "pack", 1));
+        // A parameter named like a user property keeps its value, and every service sends the event.
+        analytics.ReportEvent("won", "pack", 1);
         Assert.Throws<ArgumentException>(() => first.ReportEvent("won", new[] { new AnalyticsParameter("a", 1), new AnalyticsParameter("a", 2) }));
-        Assert.Equal(6, Debug.lines.Count);
+        Assert.Equal(new[] { "Analytics: won pack=1, service=a", "Analytics: won pack=1, service=b" }, Debug.lines.Skip(6));
     }
 
     [Fact]

@@ -16,12 +16,14 @@ namespace VELREVEL.Analytics {
         }
 
         /// <summary>
-        /// User properties are merged after the event parameters. A property that has the same key
-        /// as an event parameter throws.
+        /// User properties are merged after the event parameters. An event parameter keeps its
+        /// value over a property that has the same key.
         /// </summary>
         public UnityAnalyticsDictionary AddUserProperties(Dictionary<string, string> toMerge) {
             foreach (string key in toMerge.Keys) {
-                this.AddParameter(key, toMerge[key]);
+                if (!this.ContainsKey(key)) {
+                    this.AddParameter(key, toMerge[key]);
+                }
             }
 
             return this;
