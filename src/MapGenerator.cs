@@ -150,7 +150,7 @@ public class MapGenerator
     /// </summary>
     private void RemoveNotUsedTiles()
     {
-        GeneratorTile tmp1;
+        GeneratorTile tile;
         // lastPlayerObstacles holds only each player's latest created obstacles, since it is
         // cleared whenever an obstacle is reused or created. Only these, and ground tiles, can be
         // removed.
@@ -158,10 +158,10 @@ public class MapGenerator
         {
             for(int j = 0; j < lastPlayerObstacles[i].Count; ++j)
             {
-                tmp1 = lastPlayerObstacles[i][j];         
-                if(tmp1.timesUsed < 1 && Random.value <= generalParameters.removeUnusedProbability)
+                tile = lastPlayerObstacles[i][j];         
+                if(tile.timesUsed < 1 && Random.value <= generalParameters.removeUnusedProbability)
                 {
-                    tiles[tmp1.position.x][tmp1.position.y].Pop();
+                    tiles[tile.position.x][tile.position.y].Pop();
                 }
             }
         }
@@ -170,12 +170,12 @@ public class MapGenerator
         {            
             if(groundObstacles[i].timesUsed < 1 && Random.value <= generalParameters.removeUnusedProbability)
             {
-                tmp1 = groundObstacles[i];
+                tile = groundObstacles[i];
                 // Each teleport end stores its partner's position, so removing either end also
                 // clears the other.
-                if(tmp1.type == TileType.Teleport)
+                if(tile.type == TileType.Teleport)
                 {
-                    tiles[tmp1.parameters.x][tmp1.parameters.y].GroundLayer = null;
+                    tiles[tile.parameters.x][tile.parameters.y].GroundLayer = null;
                 }
 
                 tiles[groundObstacles[i].position.x][groundObstacles[i].position.y].GroundLayer = null;
@@ -190,7 +190,7 @@ public class MapGenerator
     /// <returns>True if quality ok</returns>
     private bool CheckStartingPositions()
     {
-        GameplayModel mdl;
+        GameplayModel model;
         MapModel map;
         ObjectiveBehaviour objectiveBehaviour;
         TileModel tileModel;
@@ -227,7 +227,7 @@ public class MapGenerator
                     }
                 }
 
-                mdl = new GameplayModel(map, true);
+                model = new GameplayModel(map, true);
                 for(int k = 0; k < players.Count; ++k)
                 {                    
                     if(players[k].Type == TileType.Muted)
@@ -238,7 +238,7 @@ public class MapGenerator
 
                 // Any goal event after a single move from the start means the level is too easy,
                 // so it is rejected. players[i] relies on players being collected in scan order.
-                mdl.HandlePlayerMovementInput(players[i].ID, Point2D.FromDirection((Direction)j));
+                model.HandlePlayerMovementInput(players[i].ID, Point2D.FromDirection((Direction)j));
 
                 if (firstMoveComplete)
                 {
@@ -289,22 +289,22 @@ public class MapGenerator
     /// </summary>
     private void PlaceBasicTiles()
     {
-        Point2D[] tmp1 = GetRandomEmptyLocations(objectiveNumber, new Point2D(generalParameters.objectiveXOffset, generalParameters.objectiveYOffset), false, Point2D.zero);
+        Point2D[] objectiveLocations = GetRandomEmptyLocations(objectiveNumber, new Point2D(generalParameters.objectiveXOffset, generalParameters.objectiveYOffset), false, Point2D.zero);
         
         for (int i = 0; i < objectiveNumber; ++i)
         {
-            occupationMask[tmp1[i].x][tmp1[i].y] = true;
-            tiles[tmp1[i].x][tmp1[i].y].ObstacleLayer = new GeneratorTile(TileType.Objective, new Point2D(tmp1[i].x, tmp1[i].y), -1);
-            objectives[i] = new Point2D(tmp1[i].x, tmp1[i].y);
+            occupationMask[objectiveLocations[i].x][objectiveLocations[i].y] = true;
+            tiles[objectiveLocations[i].x][objectiveLocations[i].y].ObstacleLayer = new GeneratorTile(TileType.Objective, new Point2D(objectiveLocations[i].x, objectiveLocations[i].y), -1);
+            objectives[i] = new Point2D(objectiveLocations[i].x, objectiveLocations[i].y);
         }
 
         for (int i = 0; i < playerNumber; ++i)
         {
-            int r = Random.Range(0, objectiveNumber);
+            int objectiveIndex = Random.Range(0, objectiveNumber);
             // Each player starts on a randomly chosen goal, and two players may draw the same one.
             // The Objective tile stays on the obstacle layer under the player's position. That is
             // why MovePlayer pops the old tile only when it is a Player.
-            playerTiles[i].position = tmp1[r];
+            playerTiles[i].position = objectiveLocations[objectiveIndex];
         }
     }
 
@@ -448,20 +448,20 @@ public class MapGenerator
     /// <param name="playerIndex"></param>
     private void RandomPlayerDirection(int playerIndex)
     {
-        List<Point2D> tmp2 = new List<Point2D>(4);
+        List<Point2D> directions = new List<Point2D>(4);
 
         for(int i = 0; i < 4; ++i)
         {
             // A direction qualifies only if at least two free tiles lie ahead.
             if(CountEmptyPath(playerTiles[playerIndex].position, Point2D.FromDirection((Direction)i)) >= 2)
             {
-                tmp2.Add(Point2D.FromDirection((Direction)i));
+                directions.Add(Point2D.FromDirection((Direction)i));
             }
         }
 
-        if (tmp2.Count != 0)
+        if (directions.Count != 0)
         {
-            playerTiles[playerIndex].direction = tmp2[Random.Range(0, tmp2.Count)];
+            playerTiles[playerIndex].direction = directions[Random.Range(0, directions.Count)];
         }
         else
         {
@@ -480,18 +480,18 @@ public class MapGenerator
     private int CountEmptyPath(Point2D position, Point2D direction)
     {
         int pathCount = 0;
-        int tmp1 = position.x;
-        int tmp2 = position.y;
+        int x = position.x;
+        int y = position.y;
 
         // Bounds are checked before indexing, so the count stops at the map edge.
-        while((tmp1 + direction.x >= 0) && (tmp1 + direction.x < mapSize.x) &&
-            (tmp2 + direction.y >= 0) && (tmp2 + direction.y < mapSize.y))
+        while((x + direction.x >= 0) && (x + direction.x < mapSize.x) &&
+            (y + direction.y >= 0) && (y + direction.y < mapSize.y))
         {
-            if(tiles[tmp1 + direction.x][tmp2 + direction.y].Peek() == null)
+            if(tiles[x + direction.x][y + direction.y].Peek() == null)
             {
                 ++pathCount;
-                tmp1 += direction.x;
-                tmp2 += direction.y;
+                x += direction.x;
+                y += direction.y;
             }
             else
             {
@@ -510,10 +510,10 @@ public class MapGenerator
     /// <param name="direction"></param>
     private void CalculateEmptyPath(Point2D position, Point2D direction, PositionDirection anch = null)
     {
-        int tmp1 = position.x;
-        int tmp2 = position.y;
+        int x = position.x;
+        int y = position.y;
         int count = 0;
-        PositionDirection tmp3 = null;
+        PositionDirection node = null;
 
         // Only the top-level call resets the lists. Recursive calls through ground tiles append to
         // emptyPathAfterGround and share lastGroundObstacle.
@@ -522,92 +522,92 @@ public class MapGenerator
             emptyPath.Clear();
             emptyPathAfterGround.Clear();                      
             lastGroundObstacle.Clear();
-            tmp3 = new PositionDirection(position, direction);
+            node = new PositionDirection(position, direction);
         }
         else
         {
-            tmp3 = anch;
+            node = anch;
         }
 
-        while ((tmp1 + direction.x >= 0) && (tmp1 + direction.x < mapSize.x) &&
-           (tmp2 + direction.y >= 0) && (tmp2 + direction.y < mapSize.y))
+        while ((x + direction.x >= 0) && (x + direction.x < mapSize.x) &&
+           (y + direction.y >= 0) && (y + direction.y < mapSize.y))
         {    
-            bool flag = false;       
-            GeneratorTile tmp4 = tiles[tmp1 + direction.x][tmp2 + direction.y].Peek();
+            bool stop = false;       
+            GeneratorTile tile = tiles[x + direction.x][y + direction.y].Peek();
 
-            if (tmp4 == null)
+            if (tile == null)
             {
-                tmp1 += direction.x;
-                tmp2 += direction.y;
+                x += direction.x;
+                y += direction.y;
 
                 // Each node links to the one before it, so any path tile can be walked back to the
                 // starting position.
-                tmp3 = new PositionDirection(new Point2D(tmp1, tmp2), direction, tmp3);
+                node = new PositionDirection(new Point2D(x, y), direction, node);
                 if (anch == null)
                 {
-                    emptyPath.Add(tmp3);
+                    emptyPath.Add(node);
                 }
                 else if (count++ > 0)
                 {
-                    emptyPathAfterGround.Add(tmp3);
+                    emptyPathAfterGround.Add(node);
                 }
             }
             else
             {
-                switch (tmp4.type)
+                switch (tile.type)
                 {
                     case TileType.Tunnel:
                         // A tunnel is passable only along its axis; approached across it, it stops
                         // the path.
-                        if (tmp4.parameters == direction || tmp4.parameters == direction.Opposite())
+                        if (tile.parameters == direction || tile.parameters == direction.Opposite())
                         {
-                            lastGroundObstacle.Add(tmp4);
-                            tmp3 = new PositionDirection(new Point2D(tmp1 + direction.x, tmp2 + direction.y), direction, tmp3);
-                            CalculateEmptyPath(new Point2D(tmp1 + direction.x, tmp2 + direction.y), direction, tmp3);
-                            flag = true;
+                            lastGroundObstacle.Add(tile);
+                            node = new PositionDirection(new Point2D(x + direction.x, y + direction.y), direction, node);
+                            CalculateEmptyPath(new Point2D(x + direction.x, y + direction.y), direction, node);
+                            stop = true;
                         }
                         else
                         {
-                            flag = true;
+                            stop = true;
                             break;
                         }
                             
                         break;
                     case TileType.Teleport:
-                        tmp3 = new PositionDirection(new Point2D(tmp1 + direction.x, tmp2 + direction.y), direction, tmp3);                        
-                        lastGroundObstacle.Add(tmp4);
-                        lastGroundObstacle.Add(tiles[tmp4.parameters.x][tmp4.parameters.y].GroundLayer);
+                        node = new PositionDirection(new Point2D(x + direction.x, y + direction.y), direction, node);                        
+                        lastGroundObstacle.Add(tile);
+                        lastGroundObstacle.Add(tiles[tile.parameters.x][tile.parameters.y].GroundLayer);
                         // The path continues from the exit position in the same direction, and
                         // both teleport ends are recorded.
-                        CalculateEmptyPath(tmp4.parameters, direction, tmp3);
-                        flag = true;
+                        CalculateEmptyPath(tile.parameters, direction, node);
+                        stop = true;
                         break;
                     case TileType.Direction:
                         // A direction tile is entered only when it faces against the motion. From
                         // there the path branches in the three directions other than back.
-                        if (tmp4.parameters == direction.Opposite())
+                        if (tile.parameters == direction.Opposite())
                         {
-                            lastGroundObstacle.Add(tmp4);
-                            tmp3 = new PositionDirection(new Point2D(tmp1 + direction.x, tmp2 + direction.y), direction, tmp3);
+                            lastGroundObstacle.Add(tile);
+                            node = new PositionDirection(new Point2D(x + direction.x, y + direction.y), direction, node);
                             for (int i = 0; i < 4; ++i)
                             {
-                                if (i == (int)tmp4.parameters.ToDirection())
+                                if (i == (int)tile.parameters.ToDirection())
                                 {
                                     continue;
                                 }
-                                CalculateEmptyPath(new Point2D(tmp1 + direction.x, tmp2 + direction.y),
-                                    Point2D.FromDirection((Direction)i), tmp3);
+                                CalculateEmptyPath(new Point2D(x + direction.x, y + direction.y),
+                                    Point2D.FromDirection((Direction)i), node);
                             }
                         }
-                        flag = true;
+                        stop = true;
                         break;
                     default:
-                        flag = true;
+                        stop = true;
                         break;
                 }
             }
 
-            if(flag)
+            if(stop)
             {
                 break;
             }
@@ -631,7 +631,7 @@ public class MapGenerator
 
         // A route through a ground tile replaces the plain route whenever it has any tile, so the
         // move uses the ground tile.
-        if (emptyPathAfterGround.Count >= (1))
+        if (emptyPathAfterGround.Count >= 1)
         {
             emptyPath = new List<PositionDirection>(emptyPathAfterGround);
             groundObstacleUsed = true;
@@ -663,8 +663,8 @@ public class MapGenerator
     /// <returns></returns>
     private bool MakeStep()
     {
-        bool flag = false;          // Detects if any player made move
-        bool flag2 = false;         // Detects if all players are out of valid moves
+        bool anyMoved = false;          // Detects if any player made move
+        bool allOutOfMoves = false;         // Detects if all players are out of valid moves
 
         // The skip budget is refilled every round.
         for (int i = 0; i < playerSkips.Count; ++i)             // Determines after how many unsuccessful step attempts to stop the algorithm
@@ -674,28 +674,28 @@ public class MapGenerator
 
         // A round repeats until every player is inactive or has no skips left. It returns true if
         // anyone moved, which lets Generate keep calling it.
-        while(!flag2)
+        while(!allOutOfMoves)
         {
             for (int i = 0; i < playerTiles.Count; ++i)
             {
                 if (MakeOnePlayerStep(i))
                 {
-                    flag = true;
+                    anyMoved = true;
                 }
             }
 
-            flag2 = true;
+            allOutOfMoves = true;
 
             for (int i = 0; i < playerNumber; ++i)
             {
                 if (playerSkips[i] > 0 && activePlayerTiles[i] == true)
                 {
-                    flag2 = false;
+                    allOutOfMoves = false;
                 }
             }
         }
 
-        return flag;
+        return anyMoved;
     }
 
     /// <summary>
@@ -705,7 +705,7 @@ public class MapGenerator
     /// <returns></returns>
     private bool MakeOnePlayerStep(int playerIndex)
     {
-        bool flag = false;
+        bool moved = false;
         if(activePlayerTiles[playerIndex] ==  false)
         {
             return false;
@@ -725,7 +725,7 @@ public class MapGenerator
             if (LocateObstacleAndMovePlayer(playerIndex) == true)
             {
                 ++stepNumber[playerIndex];
-                flag = true;
+                moved = true;
             }
             else
             { 
@@ -733,7 +733,7 @@ public class MapGenerator
             }
         }
 
-        return flag;
+        return moved;
     }
 
     /// <summary>
@@ -743,7 +743,7 @@ public class MapGenerator
     /// <param name="playerIndex"></param>
     private bool LocateObstacleAndMovePlayer(int playerIndex)
     {
-        int tmp1;
+        int skipsBefore;
         CalculateEmptyPath(playerTiles[playerIndex].position, playerTiles[playerIndex].direction);
 
         if (!VerifyAndAdjustEmptyPath(playerIndex))
@@ -764,7 +764,7 @@ public class MapGenerator
         }
                 
         List<PositionDirection[]> indexers = AddSurroundingTiles(emptyPath);
-        tmp1 = playerSkips[playerIndex];
+        skipsBefore = playerSkips[playerIndex];
         Point2D found = SearchForBestObstacle(indexers, playerIndex, false);         // Searches for an already placed obstacle first
 
         if (found != Point2D.minusOne)
@@ -774,7 +774,7 @@ public class MapGenerator
             return true;
         }
         // The search spent a skip, so this attempt ends without creating an obstacle.
-        if (playerSkips[playerIndex] != tmp1)
+        if (playerSkips[playerIndex] != skipsBefore)
         {
             return false;
         }
@@ -821,10 +821,10 @@ public class MapGenerator
         {
             for (int j = 0; j < 3; j += 2)
             {
-                PositionDirection tmp1 = tileTriples[i][j];
+                PositionDirection side = tileTriples[i][j];
 
-                if (tmp1 != null && occupationMask[tmp1.position.x][tmp1.position.y] == false
-                    && temporaryOccupationMask[tmp1.position.x][tmp1.position.y] == false)             // Checks if the spot is not occupied or checked!
+                if (side != null && occupationMask[side.position.x][side.position.y] == false
+                    && temporaryOccupationMask[side.position.x][side.position.y] == false)             // Checks if the spot is not occupied or checked!
                 {
                     if (movableDecision == true)
                     {
@@ -832,10 +832,10 @@ public class MapGenerator
                         // - path). Example: path (4,2), side (4,3) gives (4,4). A movable is
                         // allowed only if this tile is inside the map and free, because the
                         // blocker that stops the movable goes there.
-                        int tmp2 = tmp1.position.x + (tmp1.position.x - tileTriples[i][1].position.x);
-                        int tmp3 = tmp1.position.y + (tmp1.position.y - tileTriples[i][1].position.y);
-                        if (CheckIfOutOfBoundry(tmp2, tmp3) == false && occupationMask[tmp2][tmp3] == false
-                            && temporaryOccupationMask[tmp2][tmp3] == false)
+                        int beyondX = side.position.x + (side.position.x - tileTriples[i][1].position.x);
+                        int beyondY = side.position.y + (side.position.y - tileTriples[i][1].position.y);
+                        if (CheckIfOutOfBoundry(beyondX, beyondY) == false && occupationMask[beyondX][beyondY] == false
+                            && temporaryOccupationMask[beyondX][beyondY] == false)
                         {
                             allowedMovables.Add(new Point2D(i, j));
                             continue;
@@ -859,54 +859,54 @@ public class MapGenerator
             movableNumber -= 1;
             found = allowedMovables[Random.Range(0, allowedMovables.Count)];
 
-            GeneratorTile tmp3 = new GeneratorTile();
-            tmp3.position = tileTriples[found.x][found.y].position;
-            tmp3.type = TileType.Movable;            
-            lastPlayerObstacles[playerIndex].Add(tmp3);
+            GeneratorTile movable = new GeneratorTile();
+            movable.position = tileTriples[found.x][found.y].position;
+            movable.type = TileType.Movable;            
+            lastPlayerObstacles[playerIndex].Add(movable);
 
-            int tmp4 = tmp3.position.x + (tmp3.position.x - tileTriples[found.x][1].position.x);
-            int tmp5 = tmp3.position.y + (tmp3.position.y - tileTriples[found.x][1].position.y);
-            directionMask = new PositionDirection(new Point2D(tmp4, tmp5), tileTriples[found.x][1].direction);
+            int beyondX = movable.position.x + (movable.position.x - tileTriples[found.x][1].position.x);
+            int beyondY = movable.position.y + (movable.position.y - tileTriples[found.x][1].position.y);
+            directionMask = new PositionDirection(new Point2D(beyondX, beyondY), tileTriples[found.x][1].direction);
 
-            tiles[tmp3.position.x][tmp3.position.y].ObstacleLayer = tmp3;
-            occupationMask[tmp3.position.x][tmp3.position.y] = true;
+            tiles[movable.position.x][movable.position.y].ObstacleLayer = movable;
+            occupationMask[movable.position.x][movable.position.y] = true;
         }
 
         if (allowedLayerTiles.Count != 0 || found != Point2D.minusOne)
         {
-            GeneratorTile tmp1 = new GeneratorTile();
+            GeneratorTile obstacle = new GeneratorTile();
 
             // A movable was placed, so the chosen obstacle type goes behind it rather than beside
             // the path. The returned index then points at the movable.
             if(directionMask != null)
             {
-                tmp1.position = directionMask.position;
-                tmp1.parameters = directionMask.direction;
+                obstacle.position = directionMask.position;
+                obstacle.parameters = directionMask.direction;
             }
             else
             {
                 found = allowedLayerTiles[Random.Range(0, allowedLayerTiles.Count)];
-                tmp1.position = tileTriples[found.x][found.y].position;
-                tmp1.parameters = tileTriples[found.x][1].direction;
+                obstacle.position = tileTriples[found.x][found.y].position;
+                obstacle.parameters = tileTriples[found.x][1].direction;
             }
 
-            tmp1.type = type;
-            lastPlayerObstacles[playerIndex].Add(tmp1);
+            obstacle.type = type;
+            lastPlayerObstacles[playerIndex].Add(obstacle);
 
             // A Tunnel lies on the ground layer with its axis along the path. It is passable along
             // that axis and blocks a move across it, which is the move that must stop beside the
             // path. Other obstacles need no parameters.
-            if (tmp1.type != TileType.Tunnel)
+            if (obstacle.type != TileType.Tunnel)
             {
-                tmp1.parameters = Point2D.minusOne;
-                tiles[tmp1.position.x][tmp1.position.y].ObstacleLayer = tmp1;
+                obstacle.parameters = Point2D.minusOne;
+                tiles[obstacle.position.x][obstacle.position.y].ObstacleLayer = obstacle;
             }
             else
             {
-                tiles[tmp1.position.x][tmp1.position.y].GroundLayer = tmp1;
+                tiles[obstacle.position.x][obstacle.position.y].GroundLayer = obstacle;
             }
 
-            occupationMask[tmp1.position.x][tmp1.position.y] = true;
+            occupationMask[obstacle.position.x][obstacle.position.y] = true;
         }
 
         return found;
@@ -920,14 +920,14 @@ public class MapGenerator
     /// <param name="obstacleArea"></param>
     private void MovePlayer(int playerIndex, PositionDirection target, PositionDirection obstacleArea)
     {        
-        GeneratorTile tmp1 = playerTiles[playerIndex];
+        GeneratorTile player = playerTiles[playerIndex];
 
         // At the first move the tile here may be an Objective, which stays in place.
-        if(tiles[tmp1.position.x][tmp1.position.y].ObstacleLayer != null)
+        if(tiles[player.position.x][player.position.y].ObstacleLayer != null)
         {
-            if (tiles[tmp1.position.x][tmp1.position.y].ObstacleLayer.type == TileType.Player)
+            if (tiles[player.position.x][player.position.y].ObstacleLayer.type == TileType.Player)
             {
-                tiles[tmp1.position.x][tmp1.position.y].Pop();
+                tiles[player.position.x][player.position.y].Pop();
             }
         }
         else                // Another type of tile was removed where player was standing
@@ -937,43 +937,43 @@ public class MapGenerator
 
         // Leaving a player this one rested against releases it. That player becomes active again
         // once nothing rests on it, while Muted players stay inactive.
-        if (tmp1.playerObstaclePointer != null)
+        if (player.playerObstaclePointer != null)
         {
-            if (tmp1.playerObstaclePointer.type != TileType.Muted)
+            if (player.playerObstaclePointer.type != TileType.Muted)
             {
-                --tmp1.playerObstaclePointer.timesUsed;
-                if (tmp1.playerObstaclePointer.timesUsed == 0 )
+                --player.playerObstaclePointer.timesUsed;
+                if (player.playerObstaclePointer.timesUsed == 0 )
                 {
-                    activePlayerTiles[tmp1.playerObstaclePointer.id] = true;
+                    activePlayerTiles[player.playerObstaclePointer.id] = true;
                 }
-                else if(tmp1.playerObstaclePointer.timesUsed < 0)
+                else if(player.playerObstaclePointer.timesUsed < 0)
                 {
                     throw new System.Exception("This should have never happened! Times used < 0!!!");
                 }
             }
-            tmp1.playerObstaclePointer = null;
+            player.playerObstaclePointer = null;
         }
 
-        tmp1.position = target.position;
+        player.position = target.position;
         // The next move points away from the obstacle beside the target. Replayed in reverse, the
         // player moves toward that obstacle and stops on the target. Example: obstacle (4,3),
         // target (4,2) gives direction (0,-1).
-        tmp1.direction = target.position - obstacleArea.position;
+        player.direction = target.position - obstacleArea.position;
 
-        tiles[tmp1.position.x][tmp1.position.y].ObstacleLayer = tmp1;
+        tiles[player.position.x][player.position.y].ObstacleLayer = player;
 
-        if(tmp1.movablePointer != null)
+        if(player.movablePointer != null)
         {
-            GeneratorTile tmp2 = tmp1.movablePointer;
-            ++tmp2.timesUsed;
-            tiles[tmp2.position.x][tmp2.position.y].ObstacleLayer = null;
+            GeneratorTile movable = player.movablePointer;
+            ++movable.timesUsed;
+            tiles[movable.position.x][movable.position.y].ObstacleLayer = null;
             // The coupled movable lands on the path tile just before the target, so it trails the
             // player. The player then releases it.
-            tmp2.position = new Point2D(target.previous.position.x, target.previous.position.y);
-            tiles[target.previous.position.x][target.previous.position.y].ObstacleLayer = tmp2;
+            movable.position = new Point2D(target.previous.position.x, target.previous.position.y);
+            tiles[target.previous.position.x][target.previous.position.y].ObstacleLayer = movable;
             
-            tmp1.movablePointer = null;
-            tmp2.movablePointer = null;         // De-couple movables!
+            player.movablePointer = null;
+            movable.movablePointer = null;         // De-couple movables!
         }
 
         ClearOccupationMask(temporaryOccupationMask);
@@ -1015,18 +1015,18 @@ public class MapGenerator
         // Reset so a later move does not freeze the same player again.
         playerHitThisRoundID = -1;
 
-        GeneratorTile tmp5 = tiles[obstacleArea.position.x][obstacleArea.position.y].Peek();
-        switch (tmp5.type)
+        GeneratorTile obstacle = tiles[obstacleArea.position.x][obstacleArea.position.y].Peek();
+        switch (obstacle.type)
         {
             case TileType.Movable:
-                if (tmp5.movablePointer != null)
+                if (obstacle.movablePointer != null)
                 {
                     throw new System.Exception("This should not have happened!");
                 }
                 // Player and movable are linked both ways, so the movable follows this player's
                 // next move.
-                tmp5.movablePointer = tmp1;
-                tmp1.movablePointer = tmp5;
+                obstacle.movablePointer = player;
+                player.movablePointer = obstacle;
                 break;
         }
 
@@ -1042,23 +1042,23 @@ public class MapGenerator
     {
         for (int i = 0; i < path.Count; ++i)
         {
-            PositionDirection tmp1 = path[i];
+            PositionDirection node = path[i];
             do
             {
-                mask[tmp1.position.x][tmp1.position.y] = true;
-                tmp1 = tmp1.previous;
-            } while (tmp1 != null);
+                mask[node.position.x][node.position.y] = true;
+                node = node.previous;
+            } while (node != null);
         }
     }
 
     private void MarkOccupationMask(bool[][] mask, PositionDirection target)
     {
-        PositionDirection tmp1 = target;
+        PositionDirection node = target;
         do
         {
-            mask[tmp1.position.x][tmp1.position.y] = true;
-            tmp1 = tmp1.previous;
-        } while (tmp1 != null);
+            mask[node.position.x][node.position.y] = true;
+            node = node.previous;
+        } while (node != null);
     }
 
     private void ClearOccupationMask(bool[][] mask)
@@ -1087,16 +1087,16 @@ public class MapGenerator
         List<Point2D> foundMovables = new List<Point2D>();
         List<Point2D> foundImmovables = new List<Point2D>();
         Point2D found = Point2D.minusOne;
-        GeneratorTile tmp2 = null;
+        GeneratorTile tile = null;
 
         for (int i = 0; i < tileTriples.Count; ++i)
         {
             for (int j = 0; j < 3; j += 2)
             {
-                PositionDirection tmp1 = tileTriples[i][j];
-                if(tmp1 != null)
+                PositionDirection side = tileTriples[i][j];
+                if(side != null)
                 {
-                    tmp2 = tiles[tmp1.position.x][tmp1.position.y].Peek();
+                    tile = tiles[side.position.x][side.position.y].Peek();
                 }
                 else
                 {
@@ -1106,9 +1106,9 @@ public class MapGenerator
                 // A non-player tile beside the path consumes one skip while skips remain, and the
                 // whole attempt ends with no result. LocateObstacleAndMovePlayer notices the
                 // changed skip count and then creates no new obstacle either.
-                if (tmp2 != null)           // If we do not find any tile at close range then we proceed to creation
+                if (tile != null)           // If we do not find any tile at close range then we proceed to creation
                 {
-                    if (tmp2.type == TileType.Player)   // Path to the player was not empty, hence no skips to be had!
+                    if (tile.type == TileType.Player)   // Path to the player was not empty, hence no skips to be had!
                     {
                         playerSkips[playerIndex] = 0;
                     }
@@ -1118,10 +1118,10 @@ public class MapGenerator
                         return Point2D.minusOne;
                     }
 
-                        switch (tmp2.type)
+                        switch (tile.type)
                     {
                         case TileType.Player:
-                            if (tmp2.id != playerTiles[playerIndex].id)         // Can recollide itself...kind of! But automatically corrects to closest player
+                            if (tile.id != playerTiles[playerIndex].id)         // Can recollide itself...kind of! But automatically corrects to closest player
                             {
                                 foundPlayers.Add(new Point2D(i, j));
                             }
@@ -1133,13 +1133,13 @@ public class MapGenerator
                             // A tunnel blocks only when approached across its axis. The approach
                             // to a side tile is perpendicular to the path, so the tunnel counts as
                             // a blocker when its axis matches the path direction.
-                            if (tmp2.parameters == tileTriples[i][1].direction || tmp2.parameters == tileTriples[i][1].direction.Opposite())
+                            if (tile.parameters == tileTriples[i][1].direction || tile.parameters == tileTriples[i][1].direction.Opposite())
                             {
                                 foundImmovables.Add(new Point2D(i, j));
                             }
                             break;
                         case TileType.Movable:
-                            if (playerTiles[playerIndex].movablePointer != tmp2 && tmp2.movablePointer == null)
+                            if (playerTiles[playerIndex].movablePointer != tile && tile.movablePointer == null)
                             {
                                 foundMovables.Add(new Point2D(i, j));
                             }
@@ -1152,28 +1152,28 @@ public class MapGenerator
         // Players should take precedence before other obstacles, also players dont need to be created ^^
         if (foundPlayers.Count != 0)
         {
-            int tmp1 = Random.Range(0, foundPlayers.Count);
-            PositionDirection t1 = tileTriples[foundPlayers[tmp1].x][foundPlayers[tmp1].y];
+            int pick = Random.Range(0, foundPlayers.Count);
+            PositionDirection playerSide = tileTriples[foundPlayers[pick].x][foundPlayers[pick].y];
             if (!recursive)
             {
                 playerTouches++;
-                playerHitThisRoundID = tiles[t1.position.x][t1.position.y].ObstacleLayer.id;
-                tiles[t1.position.x][t1.position.y].ObstacleLayer.timesUsed++;
+                playerHitThisRoundID = tiles[playerSide.position.x][playerSide.position.y].ObstacleLayer.id;
+                tiles[playerSide.position.x][playerSide.position.y].ObstacleLayer.timesUsed++;
             }            
-            return foundPlayers[tmp1];
+            return foundPlayers[pick];
         }
         else if (foundMovables.Count != 0)  // Even if the probability is not met, a movable creation will be initiated if such position exists
         {
             List<Point2D> viableMovables = new List<Point2D>(foundMovables.Count);
-            List<Point2D> viableMovables2 = new List<Point2D>();
+            List<Point2D> viableBlockers = new List<Point2D>();
             // A movable is usable only if something beyond it would stop it. The recursive search
             // checks that single far tile, with recursive = true so no player touch is counted
             // there.
             for (int i = 0; i < foundMovables.Count; ++i)           // Need to check whether the opposite site can even be moved!
             {
-                List<PositionDirection[]> tmpList = new List<PositionDirection[]>(1);
-                PositionDirection[] tmpArray = new PositionDirection[3];
-                tmpArray[1] = tileTriples[foundMovables[i].x][foundMovables[i].y];
+                List<PositionDirection[]> farTriples = new List<PositionDirection[]>(1);
+                PositionDirection[] farTriple = new PositionDirection[3];
+                farTriple[1] = tileTriples[foundMovables[i].x][foundMovables[i].y];
                 int targetX = tileTriples[foundMovables[i].x][foundMovables[i].y].position.x +
                     (tileTriples[foundMovables[i].x][foundMovables[i].y].position.x - tileTriples[foundMovables[i].x][1].position.x);
                 int targetY = tileTriples[foundMovables[i].x][foundMovables[i].y].position.y +
@@ -1182,38 +1182,38 @@ public class MapGenerator
                 {
                     continue;
                 }
-                Point2D t2 = new Point2D(targetX, targetY);
-                tmpArray[0] = new PositionDirection(t2, tmpArray[1].direction);
-                tmpList.Add(tmpArray);
-                if(SearchForBestObstacle(tmpList, playerIndex, true) != Point2D.minusOne)
+                Point2D beyond = new Point2D(targetX, targetY);
+                farTriple[0] = new PositionDirection(beyond, farTriple[1].direction);
+                farTriples.Add(farTriple);
+                if(SearchForBestObstacle(farTriples, playerIndex, true) != Point2D.minusOne)
                 {
                     viableMovables.Add(foundMovables[i]);
-                    viableMovables2.Add(t2);
+                    viableBlockers.Add(beyond);
                 }
             }
             if (viableMovables.Count != 0)
             {
                 
-                int tmp1 = Random.Range(0, viableMovables.Count);
+                int pick = Random.Range(0, viableMovables.Count);
                 // When the blocker behind the movable is a player, that player counts as touched
                 // and hit.
-                if( tiles[viableMovables2[tmp1].x][viableMovables2[tmp1].y].ObstacleLayer != null)
+                if( tiles[viableBlockers[pick].x][viableBlockers[pick].y].ObstacleLayer != null)
                 {
-                    if(tiles[viableMovables2[tmp1].x][viableMovables2[tmp1].y].ObstacleLayer.type == TileType.Player
-                        || tiles[viableMovables2[tmp1].x][viableMovables2[tmp1].y].ObstacleLayer.type == TileType.Muted)
+                    if(tiles[viableBlockers[pick].x][viableBlockers[pick].y].ObstacleLayer.type == TileType.Player
+                        || tiles[viableBlockers[pick].x][viableBlockers[pick].y].ObstacleLayer.type == TileType.Muted)
                     {
                         playerTouches++;
-                        playerHitThisRoundID = tiles[viableMovables2[tmp1].x][viableMovables2[tmp1].y].ObstacleLayer.id;
-                        tiles[viableMovables2[tmp1].x][viableMovables2[tmp1].y].ObstacleLayer.timesUsed++;
+                        playerHitThisRoundID = tiles[viableBlockers[pick].x][viableBlockers[pick].y].ObstacleLayer.id;
+                        tiles[viableBlockers[pick].x][viableBlockers[pick].y].ObstacleLayer.timesUsed++;
                     }
                 }
-                found = viableMovables[tmp1];
+                found = viableMovables[pick];
             }
         }
         else if (foundImmovables.Count != 0)
         {
-            int tmp1 = Random.Range(0, foundImmovables.Count);                       
-            found = foundImmovables[tmp1];
+            int pick = Random.Range(0, foundImmovables.Count);                       
+            found = foundImmovables[pick];
         }
 
         // Increment times used for found ground tiles. This is probably not the best place to do this, but there is no other so come with me if you want to live!
@@ -1221,8 +1221,8 @@ public class MapGenerator
         {
             int x = tileTriples[found.x][found.y].position.x;
             int y = tileTriples[found.x][found.y].position.y;
-            GeneratorTile tmp3 = tiles[x][y].Peek();
-            tmp3.timesUsed++;
+            GeneratorTile foundTile = tiles[x][y].Peek();
+            foundTile.timesUsed++;
         }
         
         return found;
@@ -1256,12 +1256,12 @@ public class MapGenerator
 
             if (viableTiles.Count != 0)
             {
-                TileType t1 = groundLayerRandomizer.GetRandom();
-                if (t1 != TileType.Destructible)        // NOT SUPPORTED!
+                TileType type = groundLayerRandomizer.GetRandom();
+                if (type != TileType.Destructible)        // NOT SUPPORTED!
                 {
                     PositionDirection selected = viableTiles[Random.Range(0, viableTiles.Count)];
                     GeneratorTile tile = new GeneratorTile();
-                    switch (t1)
+                    switch (type)
                     {
                         case TileType.Tunnel:
                             // A tunnel aligned with the path lets the player through.
@@ -1296,7 +1296,7 @@ public class MapGenerator
                             break;
                     }
                     tile.position = new Point2D(selected.position.x, selected.position.y);
-                    tile.type = t1;
+                    tile.type = type;
                     groundObstacles.Add(tile);
 
                     
@@ -1333,13 +1333,13 @@ public class MapGenerator
     /// </summary>
     private PositionDirection[] AddAdjacent(PositionDirection tile)
     {
-        PositionDirection[] tmp1 = new PositionDirection[3];
+        PositionDirection[] triple = new PositionDirection[3];
         int newX = tile.position.x + tile.direction.y;
         int newY = tile.position.y + tile.direction.x;
 
         if (newX >= 0 && newX < mapSize.x && newY >= 0 && newY < mapSize.y)
         {
-            tmp1[0] = new PositionDirection(new Point2D(newX, newY), tile.direction);
+            triple[0] = new PositionDirection(new Point2D(newX, newY), tile.direction);
         }                    
 
         newX = tile.position.x - tile.direction.y;
@@ -1347,12 +1347,12 @@ public class MapGenerator
 
         if (newX >= 0 && newX < mapSize.x && newY >= 0 && newY < mapSize.y)
         {
-            tmp1[2] = new PositionDirection(new Point2D(newX, newY), tile.direction);
+            triple[2] = new PositionDirection(new Point2D(newX, newY), tile.direction);
         }
 
-        tmp1[1] = tile;
+        triple[1] = tile;
 
-        return tmp1;
+        return triple;
     }
 
     /// <summary>
@@ -1369,40 +1369,40 @@ public class MapGenerator
             return;
         }
 
-        int tmp1 = 0; 
+        int outputIndex = 0; 
         for (int i = 0; i < mapSize.x; ++i)
         {
             for (int j = 0; j < mapSize.y; ++j)
             {
-                GeneratorTile tmp2 = tiles[i][j].GroundLayer;
-                if (tmp2 != null)
+                GeneratorTile tile = tiles[i][j].GroundLayer;
+                if (tile != null)
                 {
-                    outputTileData.Add(new TileData(tmp2.type, tmp2.position, tmp2.parameters));
-                    tmp1++;
+                    outputTileData.Add(new TileData(tile.type, tile.position, tile.parameters));
+                    outputIndex++;
                 }
 
-                tmp2 = tiles[i][j].ObstacleLayer;
-                if (tmp2 != null)
+                tile = tiles[i][j].ObstacleLayer;
+                if (tile != null)
                 {
-                    if(tmp2.type == TileType.Player || tmp2.type == TileType.Muted)
+                    if(tile.type == TileType.Player || tile.type == TileType.Muted)
                     {
                         // Maps the generator player id to the index of that player's entry in
                         // outputTileData. Ground entries come first within each cell and are
                         // counted too.
-                        generatorToHint.Add(tmp2.id, tmp1);
+                        generatorToHint.Add(tile.id, outputIndex);
                         // A player resting on a Muted player gets one extra move. It is appended
                         // before PrepareHints reverses the list, so it ends up among the first
                         // hints.
-                        if (tmp2.type == TileType.Player && tmp2.playerObstaclePointer != null && tmp2.playerObstaclePointer.type == TileType.Muted)
+                        if (tile.type == TileType.Player && tile.playerObstaclePointer != null && tile.playerObstaclePointer.type == TileType.Muted)
                         {
                             HintMoveData hintMoveData = new HintMoveData();
-                            hintMoveData.tileID = tmp2.id;
-                            hintMoveData.direction = tmp2.direction;
+                            hintMoveData.tileID = tile.id;
+                            hintMoveData.direction = tile.direction;
                             hintData.Add(hintMoveData);
                         }
                     }
-                    outputTileData.Add(new TileData(tmp2.type, tmp2.position, tmp2.parameters));
-                    tmp1++;
+                    outputTileData.Add(new TileData(tile.type, tile.position, tile.parameters));
+                    outputIndex++;
                 }
             }
         }
@@ -1418,21 +1418,21 @@ public class MapGenerator
     /// </summary>
     private void PrepareHints()
     {
-        List<HintMoveData> tmp1 = new List<HintMoveData>();
+        List<HintMoveData> hints = new List<HintMoveData>();
 
         foreach(var el in hintData)
         {
-            HintMoveData tmp2 = new HintMoveData();
-            tmp2.direction = el.direction.Opposite();
+            HintMoveData hint = new HintMoveData();
+            hint.direction = el.direction.Opposite();
             // Throws when a hinted player has no entry in outputTileData.
-            if(!generatorToHint.TryGetValue(el.tileID, out tmp2.tileID))
+            if(!generatorToHint.TryGetValue(el.tileID, out hint.tileID))
             {
                 throw new System.Exception("Player ids mismatch!");
             }
-            tmp1.Add(tmp2);
+            hints.Add(hint);
         }
-        tmp1.Reverse();
-        hintData = tmp1;
+        hints.Reverse();
+        hintData = hints;
     }
 
     /// <summary>
@@ -1444,7 +1444,7 @@ public class MapGenerator
         // are trimmed.
         Point2D borderX = new Point2D(int.MaxValue, int.MinValue);
         Point2D borderY = new Point2D(int.MaxValue, int.MinValue);
-        int tmp1, tmp2, t1, t2;
+        int x, y, dx, dy;
         foreach (TileData el in outputTileData)
         {
             if(el.position.x < borderX.x)
@@ -1488,39 +1488,39 @@ public class MapGenerator
         {
             foreach(TileData el in outputTileData)
             {
-                tmp1 = el.position.x;
-                tmp2 = el.position.y;
+                x = el.position.x;
+                y = el.position.y;
 
-                el.position.x = tmp2;
-                el.position.y = xSize - 1 - tmp1;
+                el.position.x = y;
+                el.position.y = xSize - 1 - x;
 
                 if(el.tileType == TileType.Direction || el.tileType == TileType.Tunnel)
                 {
-                    tmp1 = el.additionalData.x;
-                    tmp2 = el.additionalData.y;
+                    x = el.additionalData.x;
+                    y = el.additionalData.y;
 
-                    el.additionalData.x = tmp2;
-                    el.additionalData.y = -tmp1;
+                    el.additionalData.x = y;
+                    el.additionalData.y = -x;
                 }
                 else if(el.tileType == TileType.Teleport)
                 {
                     // The teleport data holds a position, so it gets the same rotation formula as
                     // tile positions.
-                    tmp1 = el.additionalData.x;
-                    tmp2 = el.additionalData.y;
+                    x = el.additionalData.x;
+                    y = el.additionalData.y;
 
-                    el.additionalData.x = tmp2;
-                    el.additionalData.y = xSize - 1 - tmp1;                    
+                    el.additionalData.x = y;
+                    el.additionalData.y = xSize - 1 - x;                    
                 }               
             }
 
             foreach(HintMoveData el in hintData)
             {
-                t1 = el.direction.x;
-                t2 = el.direction.y;
+                dx = el.direction.x;
+                dy = el.direction.y;
 
-                el.direction.x = t2;
-                el.direction.y = -t1;
+                el.direction.x = dy;
+                el.direction.y = -dx;
             }
         }
     }
