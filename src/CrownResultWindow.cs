@@ -15,13 +15,13 @@ public class CrownResultWindow : ResultWindow {
     /// </summary>
     protected override void OnShow() {
         PlayWinClip();
-        StartCoroutine(ShowTransformCor(crown, DURATION, 0.5f));
+        StartCoroutine(ShowTransformCor(crown, DURATION, DELAY));
         // Invoke looks the method up by name, so renaming ShowCurrencyAnimation breaks this
         // without a compile error.
         if(data != null)
-            Invoke("ShowCurrencyAnimation", 0.5f);
+            Invoke("ShowCurrencyAnimation", DELAY);
         //play crown clip
-        StartCoroutine(PlayCrownClipCor(0.5f));
+        StartCoroutine(PlayCrownClipCor(DELAY));
     }
 
     IEnumerator PlayCrownClipCor(float delay) {

@@ -31,9 +31,9 @@ public class EndlessHintsButtonMediator : ButtonMediator<EndlessHintsButtonView>
         playerSave.OnChange += OnPlayerSaveChange;
 
         // From the third load of the level on, the button starts its call to action.
-        if(currentGameplayInfo.timesLoaded >= 3)
+        if(currentGameplayInfo.timesLoaded >= HintsUtils.ENABLE_HINT_CALLTOACTION_RESTART_COUNT)
         {
-            view.RunCallToAction(3);
+            view.RunCallToAction(HintsUtils.HINT_CALLTOACTION_COUNT);
         }
 
         view.SetColor(colorConfigProvider.GetConfig().darkBgColor);

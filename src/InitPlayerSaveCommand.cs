@@ -7,7 +7,7 @@ public class InitPlayerSaveCommand : Command
 
 	public override void Execute()
 	{
-		playerSave.Initialize(new BI.Save.AndroidCloudSaveService("com.bralavia.whatthefox.savedgame", "CLOUD_SAVE_KEY_PLACEHOLDER", socialService), new BI.Save.PlayerPrefsService("LOCAL_SAVE_KEY_PLACEHOLDER"));
+		playerSave.Initialize(new BI.Save.AndroidCloudSaveService(PlayerSaveName.NAME, "CLOUD_SAVE_KEY_PLACEHOLDER", socialService), new BI.Save.PlayerPrefsService("LOCAL_SAVE_KEY_PLACEHOLDER"));
 
 		// Checked after Initialize, so the loaded save decides; the leaderboards button sets this
 		// flag.

@@ -29,12 +29,12 @@ public class StarsResultWindow : ResultWindow {
         // Star i appears at 0.5 + i × 0.35 s. With 3 stars that is 0.5, 0.85 and 1.2 s, so stars
         // and starClips need starCount entries.
         for(int i = 0; i < starData.starCount; i++) {
-            ShowStar(i, 0.5f + i * STAR_DELAY);            
+            ShowStar(i, DELAY + i * STAR_DELAY);            
         }
         // The new solution follows the last star. With 3 stars it starts at 0.5 + 3 × 0.35 = 1.55
         // s and uses the slot at index starCount.
         if(starData.animateSolution) {
-            float delay = 0.5f + starData.starCount * STAR_DELAY;
+            float delay = DELAY + starData.starCount * STAR_DELAY;
             levelSolutions.solutions[starData.starCount].AnimateSolved(delay);
             Invoke("ShowCurrencyAnimation", delay);
         }

@@ -181,11 +181,12 @@ public class WindowFactory : MonoBehaviour {
 	/// prevPackID 3.
 	/// </summary>
 	public LevelPackLockedWindow CreateEndlessLocked() {
-		ColorConfig colorConfig = colorConfigProvider.GetConfig(3);
+		ColorConfig colorConfig = colorConfigProvider.GetConfig(ProgressionController.ENDLESS_PACK);
 		LevelPackLockedWindow window = Instantiate(endlessLockedPrefab);
 		window.Initialize(colorConfigProvider.GetEndlessColor(), colorConfig.fontColor,
-            22,
-            playerSave.GetMaxStoryLevelID(3), 3, 3);
+            ProgressionController.ENDLESS_LEVELS_TO_UNLOCK,
+            playerSave.GetMaxStoryLevelID(ProgressionController.ENDLESS_PACK),
+            ProgressionController.ENDLESS_PACK, ProgressionController.ENDLESS_PACK);
 		return window;
 	}
 
@@ -207,7 +208,7 @@ public class WindowFactory : MonoBehaviour {
 	/// Passing -1 leaves the prefab's world label text unchanged. Only the colours are set.
 	/// </summary>
 	public LevelPackUnlockedWindow CreateEndlessUnlocked() {
-		ColorConfig prevColorConfig = colorConfigProvider.GetConfig(3);
+		ColorConfig prevColorConfig = colorConfigProvider.GetConfig(ProgressionController.ENDLESS_PACK);
 		Color endlessColor = colorConfigProvider.GetEndlessColor();
 		LevelPackUnlockedWindow window = Instantiate(endlessUnlockedPrefab);
 		window.Initialize(prevColorConfig.fontColor, endlessColor, -1);
