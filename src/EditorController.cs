@@ -76,34 +76,34 @@ public class EditorController : Singleton<EditorController>
 		var tileData = GatherTileData();
 
 		//ROTATE
-		Point2D newMinOfColumns = new Point2D(int.MaxValue, int.MinValue);
-		Point2D newMinOfRows = new Point2D(int.MaxValue, int.MinValue);
+		Point2D columnRange = new Point2D(int.MaxValue, int.MinValue);
+		Point2D rowRange = new Point2D(int.MaxValue, int.MinValue);
 		foreach (var tile in tileData)
 		{
-			if (tile.position.x < newMinOfColumns.x)
-				newMinOfColumns.x = tile.position.x;
-			if (tile.position.x > newMinOfColumns.y)
-				newMinOfColumns.y = tile.position.x;
-			if (tile.position.y < newMinOfRows.x)
-				newMinOfRows.x = tile.position.y;
-			if (tile.position.y > newMinOfRows.y)
-				newMinOfRows.y = tile.position.y;
+			if (tile.position.x < columnRange.x)
+				columnRange.x = tile.position.x;
+			if (tile.position.x > columnRange.y)
+				columnRange.y = tile.position.x;
+			if (tile.position.y < rowRange.x)
+				rowRange.x = tile.position.y;
+			if (tile.position.y > rowRange.y)
+				rowRange.y = tile.position.y;
 		}
 
 		// Layout width, e.g. x from 2 to 5 gives 4.
-		int sizeofrow = newMinOfColumns.y - newMinOfColumns.x + 1;
+		int sizeofrow = columnRange.y - columnRange.x + 1;
 
 		// Shift so the lowest column and row become 0.
 		foreach (var tile in tileData)
 		{
-			tile.position.x -= newMinOfColumns.x;
-			tile.position.y -= newMinOfRows.x;
+			tile.position.x -= columnRange.x;
+			tile.position.y -= rowRange.x;
 
 			// A teleport's data holds its partner's position, so it shifts with the tiles.
 			if (tile.tileType == TileType.Teleport)
 			{
-				tile.additionalData.x -= newMinOfColumns.x;
-				tile.additionalData.y -= newMinOfRows.x;
+				tile.additionalData.x -= columnRange.x;
+				tile.additionalData.y -= rowRange.x;
 			}
 		}
 

@@ -27,9 +27,7 @@ public static class LevelSerializer
                 {
                     if (tile != null)
                     {
-                        var tileData1 = new TileData(tile.Type, tile.position, tile.GetAdditionalData());
-
-                        tileData.Add(tileData1);
+                        tileData.Add(new TileData(tile.Type, tile.position, tile.GetAdditionalData()));
                     }
                 }
             }
@@ -76,45 +74,45 @@ public static class LevelSerializer
     static Tuple<List<TileData>, Point2D> AdjustTileData(List<TileData> dataList)
     {
         // Each Point2D holds a range: x is the minimum, y the maximum.
-        var minimumPositionX = new Point2D(Int32.MaxValue, Int32.MinValue);
-        var minimumPositionY = new Point2D(Int32.MaxValue, Int32.MinValue);
+        var rangeX = new Point2D(Int32.MaxValue, Int32.MinValue);
+        var rangeY = new Point2D(Int32.MaxValue, Int32.MinValue);
 
         foreach (var tileData in dataList)
         {
             // Get minimum and maximum x position for map.
-            if (tileData.position.x < minimumPositionX.x)
+            if (tileData.position.x < rangeX.x)
             {
-                minimumPositionX.x = tileData.position.x;
+                rangeX.x = tileData.position.x;
             }
 
-            if (tileData.position.x > minimumPositionX.y)
+            if (tileData.position.x > rangeX.y)
             {
-                minimumPositionX.y = tileData.position.x;
+                rangeX.y = tileData.position.x;
             }
 
             // Get minimum and maximum y position for map.
-            if (tileData.position.y < minimumPositionY.x)
+            if (tileData.position.y < rangeY.x)
             {
-                minimumPositionY.x = tileData.position.y;
+                rangeY.x = tileData.position.y;
             }
 
-            if (tileData.position.y > minimumPositionY.y)
+            if (tileData.position.y > rangeY.y)
             {
-                minimumPositionY.y = tileData.position.y;
+                rangeY.y = tileData.position.y;
             }
         }
 
         // Bounding box size. For example, x from 3 to 7 gives width 7 - 3 + 1 = 5.
-        var x = minimumPositionX.y - minimumPositionX.x + 1;
-        var y = minimumPositionY.y - minimumPositionY.x + 1;
+        var x = rangeX.y - rangeX.x + 1;
+        var y = rangeY.y - rangeY.x + 1;
 
         // Positions are shifted in place so the smallest x and y become 0, which also changes the
         // caller's list. In the example above, x 3 to 7 becomes 0 to 4.
         foreach (var tileData in dataList)
         {
             //Adjust position
-            tileData.position.x -= minimumPositionX.x;
-            tileData.position.y -= minimumPositionY.x;
+            tileData.position.x -= rangeX.x;
+            tileData.position.y -= rangeY.x;
         }
 
         return new Tuple<List<TileData>, Point2D>(dataList, new Point2D(x, y));

@@ -70,7 +70,7 @@ public class ResultWindow : WTFWindow {
     /// </summary>
     protected void ShowCurrencyAnimation() {
         // worldPositionStays false keeps the prefab's local layout under this window.
-        CurrencyAnimation animation = Instantiate(currencyAnimationPrefab, transform, false) as CurrencyAnimation;
+        CurrencyAnimation animation = Instantiate(currencyAnimationPrefab, transform, false);
         animation.Animate(data.startCurrency, data.endCurrency, data.maxCurrency, data.color);
     }
 }

@@ -129,11 +129,9 @@ public class TileViewFactory : MonoBehaviour
 
     private TileAnimator CreateTunnel(Vector3 position, Transform parent, Point2D direction, ColorConfig config)
     {
-        // Despite the name, this is true for left/right, which selects the horizontal prefab.
-        var verticalifValue = direction == Point2D.left || direction == Point2D.right;
-        var t = Instantiate(verticalifValue ? config.tunnelHorizontalPrefab : config.tunnelVerticalPrefab, position,
+        var horizontal = direction == Point2D.left || direction == Point2D.right;
+        return Instantiate(horizontal ? config.tunnelHorizontalPrefab : config.tunnelVerticalPrefab, position,
             parent);
-        return t;
     }
 
     private TileAnimator CreateDirection(Vector3 position, Transform parent, Point2D direction, ColorConfig config)
