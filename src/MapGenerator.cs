@@ -214,7 +214,7 @@ public class MapGenerator
                             objectiveBehaviour = tileModel.tileBehaviour as ObjectiveBehaviour;
                             if (objectiveBehaviour != null)
                             {         // Some objectives must be active so that the level is complete
-                                objectiveBehaviour.TileBehaviourEvent += delegate (TileModel t, TileModel t2)
+                                objectiveBehaviour.TileBehaviourEvent += delegate (TileModel invoker, TileModel target)
                                 {
                                     firstMoveComplete = true;
                                 };
@@ -435,9 +435,9 @@ public class MapGenerator
         
         for (int i = 0; i < count; ++i)
         {
-            int t = Random.Range(0, freeSpots.Count);
-            retValue[i] = new Point2D(freeSpots[t] % mapSize.x, freeSpots[t] / mapSize.x);
-            freeSpots.RemoveAt(t);
+            int pick = Random.Range(0, freeSpots.Count);
+            retValue[i] = new Point2D(freeSpots[pick] % mapSize.x, freeSpots[pick] / mapSize.x);
+            freeSpots.RemoveAt(pick);
         }
         return retValue;
     }

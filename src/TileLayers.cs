@@ -47,18 +47,18 @@ public class TileLayers<T>
     /// </summary>
     public T Pop()
     {
-        var temp = default(T);
+        var popped = default(T);
         if (!EqualityComparer<T>.Default.Equals(obstacleLayer, default(T)))
         {
-            temp = obstacleLayer;
+            popped = obstacleLayer;
             obstacleLayer = default(T);
         }
         else if (!EqualityComparer<T>.Default.Equals(groundLayer, default(T)))
         {
-            temp = groundLayer;
+            popped = groundLayer;
             groundLayer = default(T);
         }
-        return temp;
+        return popped;
     }
 
     public T Peek()
