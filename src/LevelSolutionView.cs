@@ -36,7 +36,7 @@ public class LevelSolutionView : MonoBehaviour {
         }
         set {
             progressBullet.solved = value;
-            mCanvasGroup.alpha = (value ? 1f : MIN_ALPHA);
+            mCanvasGroup.alpha = (value ? MAX_ALPHA : MIN_ALPHA);
             mImage.color = (value ? solvedColor : unsolvedColor);
             // Resetting scale here snaps any running pop animation back to normal size.
             transform.localScale = Vector3.one;
@@ -62,7 +62,7 @@ public class LevelSolutionView : MonoBehaviour {
         // solved values.
         while(t < 1f) {
             transform.localScale = Vector3.Lerp(Vector3.one, Vector3.one * SCALE, Easing.Quadratic.Out(t));
-            mCanvasGroup.alpha = Mathf.Lerp(MIN_ALPHA, 1.0f, t);
+            mCanvasGroup.alpha = Mathf.Lerp(MIN_ALPHA, MAX_ALPHA, t);
             mImage.color = Color.Lerp(unsolvedColor, solvedColor, t);
             // t is updated after it is applied, so the last frame drawn is below 1. The explicit
             // values after the loop finish the step.
@@ -70,7 +70,7 @@ public class LevelSolutionView : MonoBehaviour {
             yield return 0;
         }
 
-        mCanvasGroup.alpha = 1.0f;
+        mCanvasGroup.alpha = MAX_ALPHA;
         mImage.color = solvedColor;
 
         startTime = Time.time;
