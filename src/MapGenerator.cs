@@ -805,7 +805,7 @@ public class MapGenerator
         List<Point2D> allowedMovables = new List<Point2D>();
         List<Point2D> allowedLayerTiles = new List<Point2D>();
         TileType type = obstacleLayerRandomizer.GetRandom();
-        if (type == TileType.Destructible)  // NOT SUPPORTED!
+        if (type == TileType.Destructible || type == TileType.None)  // NOT SUPPORTED! None: the randomizer has nothing left.
         {
             return Point2D.minusOne;
         }

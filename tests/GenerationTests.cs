@@ -90,6 +90,17 @@ public class GenerationTests
     }
 
     [Fact]
+    public void GeneratorGivesALevelOrNullWhenTheObstacleRandomizerRunsOut()
+    {
+        var generator = new MapGenerator { GeneralParameters = Parameters() };
+
+        // Seed 1080 draws an obstacle after Parameters0's 10 Immovable and 1 Tunnel are spent.
+        var level = generator.Generate(1080);
+
+        Assert.True(level == null || level.first.All(t => t.tileType != TileType.None));
+    }
+
+    [Fact]
     public void ContainerHandsOnTheSeedsLevelAtOnceOrSearchesTheNextSeedsAcrossFrames()
     {
         Host.Reset();
